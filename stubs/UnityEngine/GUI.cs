@@ -1,0 +1,31 @@
+// Stand-in for the Unity engine (UnityEngine): immediate-mode GUI (Button, Label) drawn in the
+// OnGUI pass; what was drawn is kept for EngineHost.ScreenLines.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	/// <summary>GUI drawn from OnGUI; rects in pixels with y running down from the top of the screen.</summary>
+	public static class GUI
+	{
+		/// <summary>The lines drawn in the last OnGUI pass, positions at the rect's centre in bottom-left screen pixels.</summary>
+		internal static readonly List<string> s_Lines = new List<string>();
+
+		internal static void BeginPass() { s_Lines.Clear(); }
+
+		public static void Label(Rect position, string text) { Record("gui-label", position, text); }
+
+		/// <summary>True in the pass after the pointer was pressed and released inside the rect.</summary>
+		public static bool Button(Rect position, string text)
+		{
+			Record("gui-button", position, text);
+			return Input.GetMouseButtonUp(0) && position.Contains(ToGui(Input.s_DownPosition)) && position.Contains(ToGui(Input.mousePosition));
+		}
+
+		private static Vector2 ToGui(Vector3 p) { return new Vector2(p.x, Screen.height - p.y); }
+
+		private static void Record(string kind, Rect r, string text)
+		{
+			s_Lines.Add(kind + " " + EngineHost.Quote(text ?? "") + " " + EngineHost.Point(r.x + r.width / 2f, Screen.height - (r.y + r.height / 2f)));
+		}
+	}
+}

@@ -1,0 +1,107 @@
+// Stand-in for the Unity engine (UnityEngine): ray casts against box colliders (no simulation),
+// RaycastHit and LayerMask.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	/// <summary>Base of colliders: something a ray can hit.</summary>
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		internal override bool IsOn { get { return enabled; } }
+		/// <summary>Distance along the ray to the hit, or false.</summary>
+		internal virtual bool Intersect(Ray ray, out float distance) { distance = 0f; return false; }
+	}
+
+	/// <summary>A box (center, size) in the local space of its transform.</summary>
+	public class BoxCollider : Collider
+	{
+		public Vector3 center = Vector3.zero;
+		public Vector3 size = Vector3.one;
+
+		/// <summary>Slab test in local space; a ray that starts inside the box does not hit it, as in Unity.</summary>
+		internal override bool Intersect(Ray ray, out float distance)
+		{
+			distance = 0f;
+			Transform t = transform;
+			Vector3 o = t.InverseTransformPoint(ray.origin) - center, d = t.InverseTransformVector(ray.direction);
+			float near = float.NegativeInfinity, far = float.PositiveInfinity;
+			for (int i = 0; i < 3; i++)
+			{
+				float oi = i == 0 ? o.x : i == 1 ? o.y : o.z, di = i == 0 ? d.x : i == 1 ? d.y : d.z;
+				float half = (i == 0 ? size.x : i == 1 ? size.y : size.z) * 0.5f;
+				if (half < 0f) half = -half;
+				if (di == 0f)
+				{
+					if (oi < -half || oi > half) return false;
+					continue;
+				}
+				float a = (-half - oi) / di, b = (half - oi) / di;
+				if (a > b) { float s = a; a = b; b = s; }
+				if (a > near) near = a;
+				if (b < far) far = b;
+				if (near > far) return false;
+			}
+			if (near < 0f) return false;
+			distance = near;
+			return true;
+		}
+
+		internal override void CopyFrom(Component src)
+		{
+			BoxCollider c = (BoxCollider)src;
+			enabled = c.enabled; center = c.center; size = c.size;
+		}
+	}
+
+	/// <summary>What a ray cast hit.</summary>
+	public struct RaycastHit
+	{
+		public Vector3 point;
+		public float distance;
+		public Collider collider;
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+	}
+
+	/// <summary>Ray casts against the enabled colliders of active objects on the mask's layers.</summary>
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = ~(1 << 2);
+
+		/// <summary>The nearest hit within distance.</summary>
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		{
+			hitInfo = default(RaycastHit);
+			bool found = false;
+			foreach (Component c in Engine.s_Components)
+			{
+				Collider col = c as Collider;
+				if (col == null || col.m_Destroyed || !col.enabled || (layerMask & (1 << col.gameObject.layer)) == 0 || !col.gameObject.activeInHierarchy) continue;
+				float d;
+				if (!col.Intersect(ray, out d) || d > distance || (found && d >= hitInfo.distance)) continue;
+				hitInfo = new RaycastHit { point = ray.origin + ray.direction * d, distance = d, collider = col };
+				found = true;
+			}
+			return found;
+		}
+	}
+
+	/// <summary>A set of layers as a bit mask; layer names get numbers on first use.</summary>
+	public struct LayerMask
+	{
+		private static readonly Dictionary<string, int> s_Layers = new Dictionary<string, int> { { "Default", 0 } };
+		private int m_Mask;
+
+		public int value { get { return m_Mask; } set { m_Mask = value; } }
+		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
+		public static implicit operator LayerMask(int mask) { return new LayerMask { m_Mask = mask }; }
+
+		/// <summary>The layer's number: a new name gets the next free user layer (8 and up) and keeps it.</summary>
+		public static int NameToLayer(string layerName)
+		{
+			int n;
+			if (!s_Layers.TryGetValue(layerName, out n)) s_Layers[layerName] = n = 8 + s_Layers.Count - 1;
+			return n;
+		}
+	}
+}
