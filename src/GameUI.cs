@@ -59,6 +59,8 @@ public class EX2D_GUIController : MonoBehaviour
 	//--------------------------------------------
 	void Start()
 	{
+		// The controller sits on its own UI camera; touches are cast through it.
+		GUICamera = GetComponent<Camera>();
 		// Create dummy objects
 		dummyBackKeyButton			= new GameObject("ButtonBack");
 		// This hidden child button points back at this controller, so the back key can be sent

@@ -309,13 +309,13 @@ public class PieceManager : Singleton<PieceManager> {
 			// 同じだったら
 			if ( drag.GetInstanceID() == workPiece.GetInstanceID() ) { continue; }
 			// 色違いだったらダメ
-			if ( workPiece.ColorKind != PieceBase.COLOR_KIND.KIND_1 ) { continue; }
+			if ( workPiece.ColorKind != PieceBase.COLOR.WHITE ) { continue; }
 			// 0以上だったらダメ
 			if ( workPiece.Count > 0 ) { continue; }
 			// アクティブじゃない
 			if ( !workPiece.Active ) { continue; }
 			// チュートリアル判定
-			if ( GameCoreControl.I.NowTutorial && GameCoreControl.I.ModeSelect == GameCoreControl.MODE.TUTORIAL ) {
+			if ( GameCoreControl.I.NowTutorial && GameCoreControl.I.ModeSelect == PieceManager.TYPE.TRIANGLE ) {
 				// In the tutorial, a neighbour not allowed at the next step aborts the whole drag.
 				if ( !GameCoreControl.I.FingerControl.CheckLock(GameCoreControl.I.ProgressCount+1,workPiece.Number )) {
 					return false;

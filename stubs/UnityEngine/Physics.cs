@@ -19,18 +19,27 @@ namespace UnityEngine
 		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
 
-		/// <summary>Slab test in local space; a ray that starts inside the box does not hit it, as in Unity.</summary>
+		/// <summary>Slab test along the box's world axes; a flat (zero-scaled) axis counts as a thin plate. A ray that starts inside the box does not hit it, as in Unity.</summary>
 		internal override bool Intersect(Ray ray, out float distance)
 		{
 			distance = 0f;
 			Transform t = transform;
-			Vector3 o = t.InverseTransformPoint(ray.origin) - center, d = t.InverseTransformVector(ray.direction);
+			Vector3 c = t.TransformPoint(center);
+			Vector3[] axes = { t.TransformPoint(center + new Vector3(size.x * 0.5f, 0f, 0f)) - c,
+				t.TransformPoint(center + new Vector3(0f, size.y * 0.5f, 0f)) - c,
+				t.TransformPoint(center + new Vector3(0f, 0f, size.z * 0.5f)) - c };
+			for (int i = 0; i < 3; i++)
+			{
+				if (axes[i].magnitude < 1e-6f) axes[i] = Vector3.Cross(axes[(i + 1) % 3], axes[(i + 2) % 3]).normalized * 1e-4f;
+			}
+			Vector3 o = ray.origin - c;
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;
 			for (int i = 0; i < 3; i++)
 			{
-				float oi = i == 0 ? o.x : i == 1 ? o.y : o.z, di = i == 0 ? d.x : i == 1 ? d.y : d.z;
-				float half = (i == 0 ? size.x : i == 1 ? size.y : size.z) * 0.5f;
-				if (half < 0f) half = -half;
+				float half = axes[i].magnitude;
+				if (half == 0f) return false;
+				Vector3 u = axes[i] / half;
+				float oi = Vector3.Dot(o, u), di = Vector3.Dot(ray.direction, u);
 				if (di == 0f)
 				{
 					if (oi < -half || oi > half) return false;
