@@ -48,6 +48,30 @@ public abstract class SceneTest : IDisposable
 		return output.ToString();
 	}
 
+	/// <summary>Runs the action and returns what it wrote to the console (log lines, opened addresses).</summary>
+	protected static string Log(Action action)
+	{
+		TextWriter old = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); } finally { Console.SetOut(old); }
+		return log.ToString();
+	}
+
+	/// <summary>Runs frames until the condition holds (at most the given seconds).</summary>
+	protected static void WaitUntil(Func<bool> condition, float seconds)
+	{
+		for (int i = 0; i < seconds * 60 && !condition(); i++) { Commands.Frames(1); }
+	}
+
+	/// <summary>Saves the (edited) save data and starts the game again over it.</summary>
+	protected void SaveAndRestart()
+	{
+		SaveData.Save();
+		CustomSaveData.Save();
+		Restart();
+	}
+
 	/// <summary>What the screen shows now.</summary>
 	protected List<string> Screen()
 	{

@@ -19,7 +19,7 @@ namespace UnityEngine
 		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
 
-		/// <summary>Slab test along the box's world axes; a flat (zero-scaled) axis counts as a thin plate. A ray that starts inside the box does not hit it, as in Unity.</summary>
+		/// <summary>Slab test along the box's world axes; a flat (zero-scaled) axis makes a plate that is hit face-on but not edge-on. A ray that starts inside the box does not hit it, as in Unity.</summary>
 		internal override bool Intersect(Ray ray, out float distance)
 		{
 			distance = 0f;
@@ -28,21 +28,17 @@ namespace UnityEngine
 			Vector3[] axes = { t.TransformPoint(center + new Vector3(size.x * 0.5f, 0f, 0f)) - c,
 				t.TransformPoint(center + new Vector3(0f, size.y * 0.5f, 0f)) - c,
 				t.TransformPoint(center + new Vector3(0f, 0f, size.z * 0.5f)) - c };
-			for (int i = 0; i < 3; i++)
-			{
-				if (axes[i].magnitude < 1e-6f) axes[i] = Vector3.Cross(axes[(i + 1) % 3], axes[(i + 2) % 3]).normalized * 1e-4f;
-			}
 			Vector3 o = ray.origin - c;
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;
 			for (int i = 0; i < 3; i++)
 			{
 				float half = axes[i].magnitude;
-				if (half == 0f) return false;
-				Vector3 u = axes[i] / half;
+				Vector3 u = half > 1e-6f ? axes[i] / half : Vector3.Cross(axes[(i + 1) % 3], axes[(i + 2) % 3]).normalized;
+				if (half <= 1e-6f) half = 0f;
 				float oi = Vector3.Dot(o, u), di = Vector3.Dot(ray.direction, u);
-				if (di == 0f)
+				if (Mathf.Abs(di) < 1e-6f)
 				{
-					if (oi < -half || oi > half) return false;
+					if (half == 0f || oi < -half || oi > half) return false;
 					continue;
 				}
 				float a = (-half - oi) / di, b = (half - oi) / di;
