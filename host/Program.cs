@@ -13,6 +13,9 @@ public static class Program
 	/// <summary>Environment variable naming the folder that keeps the save data (PlayerPrefs).</summary>
 	public const string DataDirVariable = "GAME_DATA_DIR";
 
+	/// <summary>Environment variable that points the game's API address (Property.ApiUrl) elsewhere, e.g. at this machine.</summary>
+	public const string ApiUrlVariable = "GAME_API_URL";
+
 	/// <summary>Points the save data at its folder, builds the scene and runs the commands.</summary>
 	public static int Main(string[] args)
 	{
@@ -23,6 +26,11 @@ public static class Program
 		}
 		Directory.CreateDirectory(dir);
 		Application.persistentDataPath = dir;
+		string api = Environment.GetEnvironmentVariable(ApiUrlVariable);
+		if (!string.IsNullOrEmpty(api))
+		{
+			Property.ApiUrl = api;
+		}
 
 		SceneBuilder.Build();
 		Commands.Frames(2);

@@ -16,6 +16,8 @@ public abstract class SceneTest : IDisposable
 	protected SceneTest()
 	{
 		Directory.CreateDirectory(DataDir);
+		// The result's ads ask this machine, where nothing answers (AdsTests serves its own).
+		Property.ApiUrl = "http://127.0.0.1:9/";
 		Build();
 	}
 
