@@ -66,6 +66,16 @@ public class DebugModeTests : SceneTest
 			Assert.Equal("60", TextOf("TimeText"));
 			Assert.NotSame(cells, SceneBuilder.Core.TempList);
 			Assert.Single(BoardCounts());
+
+			// The picker loads the quest picked, the second on its page: Triangle2, pieces of 10, 2 and 4.
+			Restart();
+			SceneBuilder.Core.CustomFlag = true;
+			Press("Robby/ButtonStart");
+			Commands.Wait(3f);
+			TapGui("SELECT");
+			TapGui("Triangle2");
+			Commands.Wait(2f);
+			Assert.Equal(new[] { "10", "2", "4" }, BoardCounts().OrderBy(c => c));
 		}
 		finally
 		{

@@ -37,6 +37,8 @@ public class EffectTests : SceneTest
 		GameObject flash = new GameObject("Flash");
 		flash.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Unlit/Transparent"));
 		exSprite sprite = flash.AddComponent<exSprite>();
+		exSprite faded = new GameObject("Faded").AddComponent<exSprite>();
+		faded.gameObject.AddComponent<SpriteAnimAlpha>().Alpha = 0.3f;
 		bool flashed = false;
 		Singleton<iTweenEx2DHelper>.I.TintSprite(sprite, 0.4f, () => flashed = true);
 		Assert.Equal(Singleton<iTweenEx2DHelper>.I.m_AdditiveShader, sprite.renderer.material.shader);
@@ -48,6 +50,7 @@ public class EffectTests : SceneTest
 		Assert.Equal(180f, spin.transform.localRotation.eulerAngles.y, 1);
 		Assert.True(flashed);
 		Assert.Equal(Color.white, sprite.color);
+		Assert.Equal(0.3f, faded.color.a);
 		Assert.Equal("Unlit/Transparent", sprite.renderer.material.shader.name);
 		Assert.Equal(0.25f, Singleton<UVScroll>.I.renderer.materials[0].GetTextureOffset("_MainTex").x, 3);
 		Assert.True(timed != null);

@@ -16,7 +16,8 @@ public class PopupTests : SceneTest
 
 		ToStageSelect();
 		SceneBuilder.ResultClear.Open();
-		SceneBuilder.ResultClear.SetScoreAndRank("7", "2nd");
+		SceneBuilder.ResultClear.SetScoreAndRank("9", "2nd");
+		Assert.Equal("9", TextOf("Label Score"));
 		Assert.Equal("2nd", TextOf("Label Rank"));
 		Assert.Equal("Stage Clear", TextOf("Label StageClear"));
 		Assert.Contains(Screen(), l => l.StartsWith("button Button Title"));

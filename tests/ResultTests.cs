@@ -60,9 +60,11 @@ public class ResultTests : SceneTest
 		Assert.Equal("60", TextOf("TimeText"));
 		Assert.True(App.Sound.CheckPlay("GAME2"));
 
+		DragPieces(21, 22, 23, 24, 19, 14);
 		RunOutOfTime();
-		Assert.Equal("0", TextOf("LabelScore"));
+		Assert.Equal("6", TextOf("LabelScore"));
 		Assert.Equal("30", TextOf("LabelHighScore"));
+		Assert.Equal(6, CustomSaveData.save_field.squareTotalScore);
 		Assert.DoesNotContain(Screen(), l => l.StartsWith("shape NewRecord"));
 		Press("Result/ButtonStageSelect");
 		Commands.Wait(3f);

@@ -82,6 +82,7 @@ public class SoundSaveTests : SceneTest
 		DragPieces(10, 12, 15, 21, 20);
 		WaitForResult();
 
+		SaveData.SystemSaveData = new SaveData.SystemData(); // a new process starts from what is stored
 		Restart();
 		Assert.False(SaveData.SystemSaveData.SEEnabled);
 		Assert.Equal(2, SaveData.SystemSaveData.PlayCount);

@@ -29,8 +29,13 @@ public class StageSelectTests : SceneTest
 		Assert.Equal(PieceManager.TYPE.TRIANGLE, SceneBuilder.Core.ModeSelect);
 		Assert.Equal("shape Step_01 (240, 115)", Centre("Step_01"));
 
-		CustomSaveData.save_field.tutorialFlag = CustomSaveData.save_field.triangleClear = CustomSaveData.save_field.squareClear = true;
-		CustomSaveData.save_field.hexagonUnlock = true;
+		CustomSaveData.save_field.tutorialFlag = CustomSaveData.save_field.triangleClear = true;
+		SaveAndRestart();
+		Press("Robby/ButtonStart");
+		Commands.Wait(3f);
+		Assert.DoesNotContain(Screen(), l => l.StartsWith("shape Step_01 (240,") || l.StartsWith("button ButtonHexagon"));
+
+		CustomSaveData.save_field.squareClear = CustomSaveData.save_field.hexagonUnlock = true;
 		CustomSaveData.save_field.hexagonTotalScore = 1500;
 		SaveAndRestart();
 		Press("Robby/ButtonStart");
@@ -72,6 +77,8 @@ public class StageSelectTests : SceneTest
 		Assert.DoesNotContain(Screen(), l => l.StartsWith("button ButtonSkip"));
 		Assert.Contains(Screen(), l => l.StartsWith("shape Finger"));
 		DragPieces(18, 17);
+		DragPieces(10, 9, 8, 11, 17);
+		Commands.Wait(1f);
 		Assert.Equal("0", TextOf("PileText"));
 		DragPieces(10, 12, 15, 21, 20);
 		Assert.Equal("5", TextOf("PileText"));

@@ -8,9 +8,13 @@ public class StartTests : SceneTest
 	public void LobbyStartFadesIntoStageSelectAndFirstRunSavesPlayCount()
 	{
 		Assert.Contains(Screen(), l => l.StartsWith("button ButtonStart"));
+		CustomSaveData.save_field.squareTotalScore = 1250;
 		ToStageSelect();
 		Assert.Equal(GameCoreControl.STATE.STAGE_SELECT, SceneBuilder.Core.GetCurrentStateNo());
 		Assert.Contains(Screen(), l => l == "text \"0%\" Text (90, 200)");
+		Assert.Contains(Screen(), l => l.StartsWith("text \"25%\" Text (390, "));
+		Assert.Equal(1, SaveData.SystemSaveData.PlayCount);
+		Restart();
 		Assert.Equal(1, SaveData.SystemSaveData.PlayCount);
 	}
 }

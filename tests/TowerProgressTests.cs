@@ -49,9 +49,10 @@ public class TowerProgressTests : SceneTest
 		Assert.Equal(new[] { 10, 4, 10 }, new[] { Lit(0), Lit(1), Lit(2) });
 		Assert.DoesNotContain(Screen(), l => l.StartsWith("button ButtonStartHexagon"));
 		ClimbAndComeBack("Triangle");
-		Assert.True(CustomSaveData.save_field.triangleClear);
 		Assert.False(Player.I.IsTower);
 		Assert.Contains(Screen(), l => l.StartsWith("shape EnergyCoreTop"));
+		Restart();
+		Assert.True(CustomSaveData.save_field.triangleClear);
 
 		Returning(5000, 5000, 5000, true);
 		Press("StageSelectUI/ButtonTriangle");
@@ -62,7 +63,8 @@ public class TowerProgressTests : SceneTest
 		Assert.True(CustomSaveData.save_field.hexagonUnlock);
 		Press("Dialog/ButtonOK");
 		ClimbAndComeBack("Hexagon");
-		Assert.True(CustomSaveData.save_field.hexagonClear);
 		Assert.True(SceneBuilder.Opening.animation["Ending"].time > 0f);
+		Restart();
+		Assert.True(CustomSaveData.save_field.hexagonClear);
 	}
 }
