@@ -28,7 +28,6 @@ namespace UnityEngine
 		public float time;
 		public AnimationClip clip;
 		internal bool m_Playing;
-		public float length { get { return clip.length; } }
 	}
 
 	/// <summary>Plays named clips, advanced by Time.deltaTime * speed; a clip stops at its end.</summary>

@@ -26,7 +26,6 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return new Touch(); }
 
 		public static bool GetKeyDown(KeyCode key) { return key != KeyCode.None && s_KeyDown == key; }
-		public static bool GetKey(KeyCode key) { return key != KeyCode.None && s_KeyDown == key; }
 		public static bool GetKeyUp(KeyCode key) { return key != KeyCode.None && s_KeyUp == key; }
 
 		internal static void Queue(PointerEvent e, float x, float y) { s_Events.Enqueue((e, new Vector3(x, y, 0f))); }

@@ -65,7 +65,6 @@ namespace UnityEngine
 		public Vector3 point;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	/// <summary>Ray casts against the enabled colliders of active objects on the mask's layers.</summary>
@@ -98,8 +97,6 @@ namespace UnityEngine
 		private int m_Mask;
 
 		public int value { get { return m_Mask; } set { m_Mask = value; } }
-		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-		public static implicit operator LayerMask(int mask) { return new LayerMask { m_Mask = mask }; }
 
 		/// <summary>The layer's number: a new name gets the next free user layer (8 and up) and keeps it.</summary>
 		public static int NameToLayer(string layerName)

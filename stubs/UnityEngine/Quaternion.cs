@@ -80,7 +80,6 @@ namespace UnityEngine
 			Vector3 yv = Vector3.Cross(zv, xv);
 			return FromBasis(xv, yv, zv);
 		}
-		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 		public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
 
 		/// <summary>The shortest turn from unit vector f to unit vector t (half a turn about an axis across f when opposed).</summary>

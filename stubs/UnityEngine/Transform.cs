@@ -31,7 +31,6 @@ namespace UnityEngine
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		/// <summary>Parent; setting it keeps the world pose, and (de)activates when the parent's state differs.</summary>
 		public Transform parent { get { return m_Parent; } set { SetParent(value); } }
@@ -52,9 +51,6 @@ namespace UnityEngine
 			if (!was && now) gameObject.ActivateTree();
 			else if (was && !now) gameObject.DeactivateTree();
 		}
-
-		public int childCount { get { return m_Children.Count; } }
-		public Transform GetChild(int index) { return m_Children[index]; }
 
 		/// <summary>The descendant at a '/'-separated path of child names (inactive ones too), or null.</summary>
 		public Transform Find(string path)

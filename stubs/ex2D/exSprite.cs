@@ -7,9 +7,8 @@ using UnityEngine;
 public class exSprite : MonoBehaviour
 {
 	public Color color = Color.white;
-	public float width;
 	public float height;
-	/// <summary>True while width/height are set by hand rather than taken from the atlas element.</summary>
+	/// <summary>True while the size is set by hand rather than taken from the atlas element.</summary>
 	public bool customSize;
 
 	private exAtlas m_Atlas;

@@ -1,4 +1,4 @@
-// Stand-in for the ex2D library: frame animation of an exSprite (no frames here, only the clip name).
+// Stand-in for the ex2D library: frame animation of an exSprite (no frames here).
 using UnityEngine;
 
 /// <summary>
@@ -6,11 +6,8 @@ using UnityEngine;
 /// </summary>
 public class exSpriteAnimation : MonoBehaviour
 {
-	private string m_Playing;
-
 	/// <summary>Starts the clip of that name.</summary>
 	public void Play(string name)
 	{
-		m_Playing = name;
 	}
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
 		private static int s_FrameCount;
 		private static float s_TimeScale = 1f;
 
-		public static float time { get { return (float)s_Time; } }
 		public static float deltaTime { get { return s_DeltaTime; } }
 		internal static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
 		internal static int frameCount { get { return s_FrameCount; } }
