@@ -67,11 +67,14 @@ public class DebugModeTests : SceneTest
 			Assert.NotSame(cells, SceneBuilder.Core.TempList);
 			Assert.Single(BoardCounts());
 
-			// The picker loads the quest picked, the second on its page: Triangle2, pieces of 10, 2 and 4.
+			// After a round trip through Settings, the picker loads the quest picked, the second on its
+			// page: Triangle2, pieces of 10, 2 and 4.
 			Restart();
 			SceneBuilder.Core.CustomFlag = true;
 			Press("Robby/ButtonStart");
 			Commands.Wait(3f);
+			TapGui("SELECT");
+			TapGui("Settings");
 			TapGui("SELECT");
 			TapGui("Triangle2");
 			Commands.Wait(2f);
