@@ -32,6 +32,9 @@ public class EffectTests : SceneTest
 	[Fact]
 	public void SpinTintFlashUVScrollAndAutoDestroy()
 	{
+		// The clouds' scroll starts with the game's world, once the lobby's start wakes it.
+		Press("Robby/ButtonStart");
+		Commands.Wait(2f);
 		GameObject spin = new GameObject("Spin");
 		spin.AddComponent<EffectAction>();
 		GameObject flash = new GameObject("Flash");

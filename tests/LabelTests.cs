@@ -14,12 +14,15 @@ public class LabelTests : SceneTest
 			Localization.knownLanguages = new[] { "English", "Japanese" };
 			Restart();
 			Assert.Contains("text \"Tile Fold\" Title (240, 600)", Screen());
-			Assert.Contains("text \"Tile Fold\" Title (240, 640)", Screen());
 
 			UIPopupList list = SceneBuilder.UI.Robby.GetComponentInChildren<UIPopupList>();
 			Assert.Equal(new[] { "English", "Japanese" }, list.items);
 			list.value = "Japanese";
 			Assert.Equal("Japanese", Localization.language);
+
+			Press("Robby/ButtonStart");
+			Commands.Wait(2f);
+			Assert.Contains("text \"Tile Fold\" Title (240, 640)", Screen());
 		}
 		finally
 		{

@@ -45,15 +45,17 @@ public class PauseTitleTests : SceneTest
 	[InlineData(false)]
 	public void TitleFadesBackToTheLobby(bool inGame)
 	{
+		var lobby = Screen();
 		ToStageSelect();
 		if (inGame) { StartRun("Triangle"); Press("GameUI/ButtonTitle"); } else { Play("key escape"); }
 		Assert.Contains(Screen(), l => l.StartsWith("shape FadeSprite"));
 		Assert.False(Shows("ButtonStart"));
 		Commands.Wait(3f);
-		Assert.True(Shows("ButtonStart"));
-		Assert.DoesNotContain(Screen(), l => l.StartsWith("shape FadeSprite"));
+		// The game's world sleeps again: the lobby shows just what it showed at the start.
+		Assert.Equal(lobby, Screen());
 		Press("Robby/ButtonStart");
 		Commands.Wait(3f);
 		Assert.Equal(GameCoreControl.STATE.STAGE_SELECT, SceneBuilder.Core.GetCurrentStateNo());
+		Assert.True(Shows("ButtonStartTriangle"));
 	}
 }

@@ -25,7 +25,7 @@ namespace UnityEngine
 		/// <summary>OnApplicationQuit everywhere, PlayerPrefs saved, everything destroyed, Time and Input reset (layers kept).</summary>
 		public static void Quit() { Engine.Quit(); }
 
-		/// <summary>One line per shown text, shape or button of an active object that an enabled camera sees, then the last OnGUI pass.</summary>
+		/// <summary>One line per shown text, shape or button of an active, unflattened object that an enabled camera sees, then the last OnGUI pass.</summary>
 		public static List<string> ScreenLines()
 		{
 			var cameras = new List<Camera>();
@@ -39,6 +39,9 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.s_Objects)
 			{
 				if (go.m_Destroyed || !go.activeInHierarchy) continue;
+				// An object scaled flat (zero x or y) is not shown.
+				Vector3 scale = go.transform.lossyScale;
+				if (scale.x == 0 || scale.y == 0) continue;
 				string text = null;
 				bool shape = false, button = false;
 				foreach (Component c in go.m_Components)
