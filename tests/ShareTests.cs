@@ -2,9 +2,35 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J14: the share menu, opened from the clear popup, builds the result messages with the score and posts them.</summary>
+/// <summary>
+/// J14: the lobby's share button opens the share menu, which builds the general messages and posts
+/// them; opened from the clear popup, it builds the result messages with the score.
+/// </summary>
 public class ShareTests : SceneTest
 {
+	[Fact]
+	public void LobbyShareButtonOpensTheMenuThatPostsTheGeneralMessages()
+	{
+		Press("Robby/ButtonShare");
+		Assert.Contains(Screen(), l => l.StartsWith("button ButtonTwitter"));
+		Assert.DoesNotContain(Screen(), l => l.StartsWith("button ButtonLine") || l.StartsWith("button ButtonWhatsApp"));
+
+		// Google+ and close lie over the lobby's start and back: the menu in front takes the taps.
+		string log = Log(() => { Press("SNSMenu/ButtonTwitter"); Press("SNSMenu/ButtonFacebook"); Press("SNSMenu/ButtonGooglePlus"); });
+		Assert.Contains("Application.OpenURL: https://twitter.com/intent/tweet?text=" + Uri.EscapeDataString("http://game.example/\n#TileFold"), log);
+		Assert.Contains("Native.postFacebook http://game.example/ | Tile Fold | ", log);
+		Assert.Contains("Native.signInGooglePlus: not available", log);
+		Assert.DoesNotContain(Screen(), l => l.StartsWith("shape FadeSprite"));
+
+		Press("SNSMenu/ButtonClose");
+		Commands.Wait(3f);
+		Assert.DoesNotContain(Screen(), l => l.StartsWith("button ButtonTwitter"));
+		Assert.Contains(Screen(), l => l.StartsWith("button ButtonStart"));
+		Press("Robby/ButtonStart");
+		Commands.Wait(3f);
+		Assert.Equal(GameCoreControl.STATE.STAGE_SELECT, SceneBuilder.Core.GetCurrentStateNo());
+	}
+
 	[Fact]
 	public void ShareButtonsPostTheResultMessagesWithTheScore()
 	{
