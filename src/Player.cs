@@ -328,8 +328,8 @@ public class Player : Singleton<Player>
 		            App.Sound.SetPitch(handle, 0.1f*defferedCounter);
             	})));
             
-            // Waits until the previous hop's tween finishes before moving on to the next index.
-            while(defferedCounter < index)
+            // Waits until this hop's tween finishes before moving on to the next index.
+            while(defferedCounter <= index)
             {
                 yield return new WaitForEndOfFrame();
             }

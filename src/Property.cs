@@ -12,7 +12,7 @@ public static class Property
 	public static string DEVELOPMENT_API_URL = "http://stg.api.game.example/";
     
     // product api url
-	public static string PRODUCTION_API_URL = "http://api.game.example/";
+	public static string PRODUCTION_API_URL = "https://api.game.example/";
 
     // セーブデータのバージョン
     public static string SAVE_VERSION = "10011";

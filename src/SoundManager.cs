@@ -375,9 +375,7 @@ public class SoundManager : Singleton<SoundManager>
             }
         }
 
-        PlayBGM(key, fadeTime, kind);
-
-        return true;
+        return PlayBGM(key, fadeTime, kind) != SoundManager.ERROR_HANDLE;
     }
 
     public bool StopBGM(string key = "", float fadeTime = 1f, SOUND_KIND kind = SOUND_KIND.BGM_00)
@@ -483,8 +481,8 @@ public class SoundManager : Singleton<SoundManager>
             return 0;
         }
 
-        // The volume parameter is unused; the loaded setting's volume is applied.
-        if (!work.Play(SOUND_KIND.MAX_BGM_NUM, key, searchSetting.Clip, fadeTime, searchSetting.Volume, loop))
+        // A negative volume (the default) applies the loaded setting's volume.
+        if (!work.Play(SOUND_KIND.MAX_BGM_NUM, key, searchSetting.Clip, fadeTime, volume < 0f ? searchSetting.Volume : volume, loop))
         {
             return 0;
         }
@@ -588,6 +586,7 @@ public class SoundManager : Singleton<SoundManager>
     public bool SetPitch(string str, float pitch)
     {
         SoundObject obj = null;
+        bool result = false;
 
         for (int i = 0; i < m_Object.Length; i++)
         {
@@ -599,12 +598,12 @@ public class SoundManager : Singleton<SoundManager>
 
             if (obj.IsSoundName(str))
             {
-                obj.SetPitch(pitch);
+                result = obj.SetPitch(pitch) || result;
             }
         }            
 
-        // Always returns false, even when some sounds were re-pitched.
-        return false;
+        // True when some sound of that name was re-pitched.
+        return result;
     }
 	
     /// <summary>
@@ -659,20 +658,20 @@ public class SoundManager : Singleton<SoundManager>
 	/// <param name="flg">Weather to pause or resume all the currently playing sounds</param>
 	public void PauseAll( bool flg )
 	{
-		// Resume by fading each remembered BGM back in at once; pause by stopping them. An empty
-		// name fails the lookup and is skipped.
+		// Resume by fading each remembered BGM back in at once on its own layer; pause by stopping
+		// them. An empty name fails the lookup and is skipped.
 		if( !flg )
 		{
-			foreach (string str in m_LastBGMName )
+			for (int i = 0; i < m_LastBGMName.Length; i++)
 			{
-				FadeBGM(str, 0f);
+				FadeBGM(m_LastBGMName[i], 0f, (SOUND_KIND)i);
 			}
 		}
 		else
 		{
-			foreach (string str in m_LastBGMName )
+			for (int i = 0; i < m_LastBGMName.Length; i++)
 			{
-				StopBGM (str, 0f);
+				StopBGM (m_LastBGMName[i], 0f, (SOUND_KIND)i);
 			}
 		}
 	}

@@ -43,6 +43,7 @@ public class SoundObject {
 
 	// フェードアウトまたはフェードアウト2用に使用
 	private AudioClip m_Fade2Clip = null;				// 次の音声クリップ
+	private float m_Fade2Volume = 0.0f;					// 次の音声クリップの音量
 	/// <summary>
 	/// Holds the sound name used by IsSoundName and IsPlayCheck; during FADE2_OUT it already holds
 	/// the name of the incoming clip.
@@ -72,6 +73,7 @@ public class SoundObject {
 		m_PlayTime = 0.0f;
 		m_TimeLength = 0.0f;
 		m_Fade2Clip = null;
+		m_Fade2Volume = 0.0f;
 		m_Key = string.Empty;
 	}
 
@@ -152,8 +154,8 @@ public class SoundObject {
 			}
 
 			// ポーズ中でなければ
-			if( m_AudioSource.isPlaying ) {
-				// Only a source that is actually playing records its state, so a second
+			if( m_State != STATE.PAUSE ) {
+				// Recorded once, also for a one-shot whose source never reports playing, so a second
 				// Pause(true) does not overwrite the saved state with PAUSE.
 				m_PrevState = m_State;		// 今の状態を取っておく(あとで再開に使用する)
 				m_AudioSource.Pause();
@@ -170,8 +172,10 @@ public class SoundObject {
 			// ポーズが解除されていなければ
 			if( !m_AudioSource.isPlaying ) {
 				// Resumes and restores the pre-pause state, so a fade that was paused continues
-				// from where it stopped.
-				m_AudioSource.Play();
+				// from where it stopped. A one-shot is not replayed: its time runs on from the pause.
+				if( !m_OneShotFlag ) {
+					m_AudioSource.Play();
+				}
 
 				// ポーズ前の状態に戻す
 				SetState( m_PrevState );
@@ -385,8 +389,8 @@ public class SoundObject {
 			return true;
 		}
 
-		// 違う種類の音が鳴っている
-		if( IsReady() == false && IsSounKind( kind ) == false ) {
+		// 何も鳴っていない、または違う種類の音が鳴っている
+		if( IsReady() || IsSounKind( kind ) == false ) {
 			Release();
 			Init( soundManager.GetAudioSource( kind ) );
 			Play( kind, str, clip, fadeTime, volume, true );
@@ -394,11 +398,12 @@ public class SoundObject {
 			return true;
 		}
 
-		// The old clip fades down using these values; ExecFade2Out then replays m_Fade2Clip with
-		// the same fade time and target volume as a fade-in.
+		// The old clip fades down from its current volume over the fade time; ExecFade2Out then
+		// replays m_Fade2Clip with the same fade time as a fade-in up to the new volume.
 		m_FadeTime = fadeTime;
 		m_FadeTimeMax = m_FadeTime;
-		m_VolumeMax = volume;
+		m_VolumeMax = m_Volume;
+		m_Fade2Volume = volume;
 		m_Fade2Clip = clip;
 		m_Key = str;
 
@@ -538,7 +543,7 @@ public class SoundObject {
 		if( m_FadeTime <= 0.0f ) {
 			// Reuses the same AudioSource; Play sets a fade-in because m_FadeTimeMax is greater
 			// than 0 here.
-			if( !Play( m_SoundKind, m_Key, m_Fade2Clip, m_FadeTimeMax, m_VolumeMax, true ) ) {
+			if( !Play( m_SoundKind, m_Key, m_Fade2Clip, m_FadeTimeMax, m_Fade2Volume, true ) ) {
 				Release();
 			}
 		}

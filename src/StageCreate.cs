@@ -114,7 +114,7 @@ public class StageCreate
 		count = list.Count - qCount;
 
 		// Each piece needs at least minCount path cells, so a smaller remainder cannot succeed.
-		if (count <= qCount * minCount)
+		if (count < qCount * minCount)
 		{
 			Debug.LogError(" A-1");
 			return false;
@@ -664,7 +664,8 @@ public class StageCreate
 		for (int loop = 0; loop < list.Count; loop++)
 		{
 			blockCount2 = 0;
-			if (CheckBlockCount(loop, ref list, blockNumber, ref blockCount2, current))
+			// A free cell with no free neighbour is a region of its own.
+			if (CheckBlockCount(loop, ref list, blockNumber, ref blockCount2, current) || !list[loop].CheckDrag())
 			{
 				blockNumber++;
 

@@ -110,7 +110,7 @@ public class TutorialFinger : MonoBehaviour {
 	{
 		m_Time = Mathf.Clamp (m_Time + Time.deltaTime, 0.0F, m_TimeMax);
 		
-		transform.position = Vector3.Lerp (m_PosList[m_Index], m_PosList[m_Index+1], m_Time/m_TimeMax);
+		transform.position = Vector3.Lerp (m_PosList[m_Index], m_PosList[Mathf.Min (m_Index+1, m_PosList.Count-1)], m_Time/m_TimeMax);
 		
 		if (m_Time >= m_TimeMax)
 		{

@@ -70,6 +70,8 @@ public class UIResultAds : MonoBehaviour
 		{
 			transform.gameObject.SetActive(false);
 		}
+
+		www.Dispose();
 	}
 
 	IEnumerator requestImage(string iconurl, string title, int index, bool isNew)
@@ -82,6 +84,7 @@ public class UIResultAds : MonoBehaviour
 			// nonexsisting image
 			if (tex.width == 8 && tex.height == 8)
 			{
+				www.Dispose();
 				yield break;
 			}
 

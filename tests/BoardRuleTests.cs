@@ -116,4 +116,16 @@ public class StageRuleTests
 		}
 		Assert.True(made > 0);
 	}
+
+	/// <summary>A free cell left with no free neighbour is a region of no reached cells: it fails.</summary>
+	[Fact]
+	public void AFreeCellWithNoFreeNeighbourFailsTheRegionCheck()
+	{
+		PieceData free = new PieceData(), piece = new PieceData { Count = 1 };
+		free.LinkList.Add(piece);
+		piece.LinkList.Add(free);
+		List<PieceData> list = new List<PieceData> { free, piece };
+		int regions = 0;
+		Assert.False(new StageCreate().CheckBlockCount(ref list, piece, 1, ref regions));
+	}
 }

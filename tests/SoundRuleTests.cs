@@ -84,5 +84,39 @@ public class SoundRuleTests : SceneTest
 		Assert.True(sound.StopBGM());
 		Commands.Wait(1.1f);
 		Assert.Null(Music());
+
+		// A cross-fade asked of an idle slot plays the music fresh on that layer.
+		SoundObject idle = sound.m_Object.First(o => o.IsReady());
+		Assert.True(idle.Fade2BGM("GAME1", (AudioClip)Resources.Load("Sound/BGM/GAME1", typeof(AudioClip)), 1f, 1f, SoundManager.SOUND_KIND.BGM_01));
+		Commands.Wait(1.1f);
+		Assert.True(idle.IsSounKind(SoundManager.SOUND_KIND.BGM_01) && idle.IsSoundName("GAME1"));
+	}
+
+	/// <summary>
+	/// Pausing all stops the music of every layer and resuming brings each back on its own layer;
+	/// a paused effect holds and, resumed, plays out its time once.
+	/// </summary>
+	[Fact]
+	public void PauseHoldsEachLayerAndEffectUntilResumed()
+	{
+		SoundManager sound = App.Sound;
+		sound.StopAll();
+		sound.PlayBGM("GAME1", 0f);
+		sound.PlayBGM("GAME2", 0f, SoundManager.SOUND_KIND.BGM_01);
+		sound.PauseAll(true);
+		Assert.False(sound.CheckPlay("GAME1") || sound.CheckPlay("GAME2"));
+		sound.PauseAll(false);
+		Assert.Contains(sound.m_Object, o => o.IsSounKind(SoundManager.SOUND_KIND.BGM_00) && o.IsSoundName("GAME1"));
+		Assert.Contains(sound.m_Object, o => o.IsSounKind(SoundManager.SOUND_KIND.BGM_01) && o.IsSoundName("GAME2"));
+
+		int ok = sound.PlaySE("OK");
+		float length = Source(ok).clip.length;
+		Assert.True(sound.PauseSE(ok, true));
+		Commands.Wait(length + 0.1f);
+		Assert.NotNull(Source(ok));
+		Assert.True(sound.PauseSE(ok, false));
+		Assert.False(Source(ok).isPlaying);
+		Commands.Wait(length + 0.1f);
+		Assert.Null(Source(ok));
 	}
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using UnityEngine;
 using Xunit;
 
@@ -92,5 +93,9 @@ public class SoundSaveTests : SceneTest
 		Press("StageSelectUI/ButtonSquare");
 		Commands.Wait(2f);
 		Assert.Equal(PieceManager.TYPE.SQUARE, SceneBuilder.Core.ModeSelect);
+
+		// A stored value that names another class is refused before that class is built.
+		SerializeHelper.Serialize(Property.SaveVersion() + "SystemSaveData", CustomSaveData.save_field);
+		Assert.Throws<SerializationException>(() => SaveData.Load());
 	}
 }

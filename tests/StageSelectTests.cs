@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -65,7 +66,10 @@ public class StageSelectTests : SceneTest
 		Press("StageSelectUI/ButtonTriangle");
 		Commands.Wait(2f);
 		Press("StageSelectUI/ButtonStartTriangle");
-		Commands.Wait(1.5f);
+		// Each lit step's hop ends before the next begins, and each sounds its step.
+		HashSet<int> steps = new HashSet<int>();
+		WaitUntil(() => { steps.UnionWith(App.Sound.m_Object.Where(o => o.IsSoundName("STEP")).Select(o => o.GetHandle())); return false; }, 1.5f);
+		Assert.Equal(3, steps.Count);
 		Assert.Equal(Y(Centre("Step_02")), Y(Centre("Player")));
 		WaitUntil(() => Screen().Any(l => l.StartsWith("shape FadeSprite")), 2f);
 		Assert.Equal(GameCoreControl.STATE.STAGE_FADE_OUT, SceneBuilder.Core.GetCurrentStateNo());
@@ -82,5 +86,13 @@ public class StageSelectTests : SceneTest
 		Assert.Equal("0", TextOf("PileText"));
 		DragPieces(10, 12, 15, 21, 20);
 		Assert.Equal("5", TextOf("PileText"));
+
+		// A finger given a single point rests on it.
+		TutorialFinger finger = SceneBuilder.Core.FingerControl;
+		finger.Clear();
+		finger.AddPosition(Vector3.zero, 18);
+		Assert.True(finger.Play());
+		Assert.DoesNotContain("Exception", Log(() => Commands.Frames(30)));
+		Assert.Equal(Vector3.zero, finger.transform.position);
 	}
 }
