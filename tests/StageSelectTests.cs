@@ -68,7 +68,7 @@ public class StageSelectTests : SceneTest
 		Press("StageSelectUI/ButtonStartTriangle");
 		// Each lit step's hop ends before the next begins, and each sounds its step.
 		HashSet<int> steps = new HashSet<int>();
-		WaitUntil(() => { steps.UnionWith(App.Sound.m_Object.Where(o => o.IsSoundName("STEP")).Select(o => o.GetHandle())); return false; }, 1.5f);
+		for (int i = 0; i < 1.5f * 60; i++) { Commands.Frames(1); steps.UnionWith(App.Sound.m_Object.Where(o => o.IsSoundName("STEP")).Select(o => o.GetHandle())); }
 		Assert.Equal(3, steps.Count);
 		Assert.Equal(Y(Centre("Step_02")), Y(Centre("Player")));
 		WaitUntil(() => Screen().Any(l => l.StartsWith("shape FadeSprite")), 2f);
