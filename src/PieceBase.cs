@@ -1293,7 +1293,7 @@ public class PieceBase : MonoBehaviour
 	/// With flag set, the restore only runs while the piece is in DRAG. The fold is cleared before
 	/// any early return, so SetRotation stops turning even when nothing is restored.
 	/// </summary>
-	public void RestoreRotaiton( bool flag = false )
+	public void RestoreRotation( bool flag = false )
 	{
 		m_ChangeRoatation = FOLD.NONE;
 
@@ -1324,7 +1324,7 @@ public class PieceBase : MonoBehaviour
 		m_ApplyRotationFlag = false;
 	}
 	/// <summary>
-	/// Saves every transform and the colour first so RestoreRotaiton can undo the fold; the saved
+	/// Saves every transform and the colour first so RestoreRotation can undo the fold; the saved
 	/// values are overwritten on each call, so calling it twice loses the first state.
 	/// </summary>
 	public void ApplyRotation( FOLD fold )

@@ -24,7 +24,7 @@ public class PieceBase_RotationBack : State<PieceBase> {
 		Owner.SetRotation(Owner.ChangeFold,m_Value);
 		if ( m_Value <= 0 ) {
 			// 回転を戻す
-			Owner.RestoreRotaiton(false);
+			Owner.RestoreRotation(false);
 			Owner.ChangeState( PieceBase.STATE.PLAY );
 		}
 	}

@@ -283,12 +283,12 @@ public class PieceManager : Singleton<PieceManager> {
 				fold	= workFold;
 				// Any earlier rotation is reset before the new fold is applied so two folds never
 				// stack.
-				drag.RestoreRotaiton(false);
+				drag.RestoreRotation(false);
 				drag.ApplyRotation(workFold);
 			}else {
 				nextPos	= savePos;
 				fold	= workFold;
-				drag.RestoreRotaiton(false);
+				drag.RestoreRotation(false);
 				drag.ApplyRotation(workFold);
 			}
 		}
