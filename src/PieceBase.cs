@@ -88,7 +88,7 @@ public class PieceBase : MonoBehaviour
 	int								m_Height = 0;
 	
 	Renderer						m_Renderer = null;
-	Transform						m_ChacheTrans = null;
+	Transform						m_CacheTrans = null;
 	Transform						m_Rotation1Trans = null;
 	Transform						m_Rotation2Trans = null;
 	Transform						m_FontChacheTrans = null;
@@ -135,7 +135,7 @@ public class PieceBase : MonoBehaviour
 	public void	ChangeState( STATE state ) { m_StateManager.Change(state);	}
 	public STATE GetCurrentStateNo(){ return m_StateManager.CurrentStateNo; }
 	
-	public Transform	ChacheTrans { get { return	m_ChacheTrans; } }
+	public Transform	CacheTrans { get { return	m_CacheTrans; } }
 	public Transform	FontChacheTrans { get { return	m_FontChacheTrans; } }
 	public Transform	SpriteChacheTrans { get { return	m_SpriteChacheTrans; } }
 	public int		Number { get { return m_Number; } set { m_Number = value; } }
@@ -170,8 +170,8 @@ public class PieceBase : MonoBehaviour
 		m_BaseCount = m_Count;
 		m_Type = type;
 		
-		m_ChacheTrans = transform;
-		m_Rotation1Trans = m_ChacheTrans.FindChild( "Rotation1" );
+		m_CacheTrans = transform;
+		m_Rotation1Trans = m_CacheTrans.FindChild( "Rotation1" );
 		m_Rotation2Trans = m_Rotation1Trans.FindChild( "Rotation2" );
 		m_Size = size;
 		
@@ -337,7 +337,7 @@ public class PieceBase : MonoBehaviour
 			pos.y = pos.y - 30;
 		}
 
-		m_ChacheTrans.localPosition = pos;
+		m_CacheTrans.localPosition = pos;
 
 		if ( m_Renderer.materials.Length > 1 )
 		{
@@ -537,12 +537,12 @@ public class PieceBase : MonoBehaviour
 	
 	public Vector3	GetPosition()
 	{
-		if ( m_ChacheTrans == null )
+		if ( m_CacheTrans == null )
 		{
 			return Vector3.zero;
 		}
 		
-		Vector3	vec = m_ChacheTrans.position;
+		Vector3	vec = m_CacheTrans.position;
 		vec.z = 0;
 		return vec;
 	}
@@ -1317,7 +1317,7 @@ public class PieceBase : MonoBehaviour
 		
 		m_CurrentSprite.transform.localRotation = m_RestoreSpriteQua;
 		m_CurrentSprite.transform.localPosition = m_RestoreSpritePos;
-		m_ChacheTrans.localPosition = m_RestoreCurrentPos;
+		m_CacheTrans.localPosition = m_RestoreCurrentPos;
 		
 		SetColor( m_RestoreColor );
 		
@@ -1334,7 +1334,7 @@ public class PieceBase : MonoBehaviour
 
 		m_ApplyRotationFlag = true;
 		
-		m_RestoreCurrentPos = m_ChacheTrans.localPosition;
+		m_RestoreCurrentPos = m_CacheTrans.localPosition;
 		m_RestoreSpritePos = m_CurrentSprite.transform.localPosition;
 		m_RestoreSpriteQua = m_CurrentSprite.transform.localRotation;
 		m_RestoreRotation1Qua = m_Rotation1Trans.localRotation;
@@ -1344,7 +1344,7 @@ public class PieceBase : MonoBehaviour
 		
 		// Raises the piece by DragDepth along z so the folding tile draws in front of its
 		// neighbours.
-		m_ChacheTrans.localPosition += new Vector3( 0, 0, DragDepth );
+		m_CacheTrans.localPosition += new Vector3( 0, 0, DragDepth );
 		// The sprite is reset to the pivot origin before the per-fold offsets move the hinge to an
 		// edge.
 		m_CurrentSprite.transform.localRotation = Quaternion.Euler( 0, 0, 0 );
@@ -1547,11 +1547,11 @@ public class PieceBase : MonoBehaviour
 	{
 		if ( finish == false )
 		{
-			Singleton<EffectManager>.I.Create( "ClashEffect_00_blue", m_ChacheTrans.position );
+			Singleton<EffectManager>.I.Create( "ClashEffect_00_blue", m_CacheTrans.position );
 		}
 		else
 		{
-			Singleton<EffectManager>.I.Create( "ClashEffect_01_blue", m_ChacheTrans.position );
+			Singleton<EffectManager>.I.Create( "ClashEffect_01_blue", m_CacheTrans.position );
 		}
 	}
 	

@@ -13,7 +13,7 @@ public class PieceBase_Fall : State<PieceBase> {
 	float		m_Velocity;
 
 	public override void OnEnter() {
-		m_TransForm		= Owner.ChacheTrans;
+		m_TransForm		= Owner.CacheTrans;
 		m_AngleSpeed	= Random.Range(100.0f,200.0f);
 		m_VectorSpeed	= Random.Range(100.0f,200.0f);
 		m_Velocity		= Random.Range(100.0f,200.0f);
