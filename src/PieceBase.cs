@@ -91,15 +91,15 @@ public class PieceBase : MonoBehaviour
 	Transform						m_CacheTrans = null;
 	Transform						m_Rotation1Trans = null;
 	Transform						m_Rotation2Trans = null;
-	Transform						m_FontChacheTrans = null;
-	Transform						m_SpriteChacheTrans = null;
+	Transform						m_FontCacheTrans = null;
+	Transform						m_SpriteCacheTrans = null;
 	GameObject						m_CurrentSprite = null;
 	GameObject						m_Triangle = null;
 	GameObject						m_Square = null;
 	GameObject						m_Hexagon = null;
 	exSpriteFont					m_SpriteFont = null;
 	exSpriteFont					m_SpriteNumber = null;
-	FOLD							m_ChangeRoatation = FOLD.NONE;
+	FOLD							m_ChangeRotation = FOLD.NONE;
 	
 	Vector3							m_AxisVector = Vector3.zero;
 	Vector3							m_BaseScale = Vector3.one;
@@ -136,8 +136,8 @@ public class PieceBase : MonoBehaviour
 	public STATE GetCurrentStateNo(){ return m_StateManager.CurrentStateNo; }
 	
 	public Transform	CacheTrans { get { return	m_CacheTrans; } }
-	public Transform	FontChacheTrans { get { return	m_FontChacheTrans; } }
-	public Transform	SpriteChacheTrans { get { return	m_SpriteChacheTrans; } }
+	public Transform	FontCacheTrans { get { return	m_FontCacheTrans; } }
+	public Transform	SpriteCacheTrans { get { return	m_SpriteCacheTrans; } }
 	public int		Number { get { return m_Number; } set { m_Number = value; } }
 	public int		Count { get { return m_Count; } set { m_Count = value; } }
 	public int		BaseCount { get { return m_BaseCount; } set { m_BaseCount = value; } }
@@ -145,7 +145,7 @@ public class PieceBase : MonoBehaviour
 	public int		BlockNumber { get { return m_BlockNumber; } set { m_BlockNumber = value; } }
 	public COLOR	ColorKind { get { return m_ColorKind; } }
 	public bool		Active { get { return m_Active; } }
-	public FOLD		ChangeFold { get { return m_ChangeRoatation; } }
+	public FOLD		ChangeFold { get { return m_ChangeRotation; } }
 	public List<LinkData2>		LinkList { get { return m_LinkList; } }
 	public float	Size {  get { return m_Size; } }
 	public GameObject	CurrentSprite { get { return m_CurrentSprite; } }
@@ -175,7 +175,7 @@ public class PieceBase : MonoBehaviour
 		m_Rotation2Trans = m_Rotation1Trans.FindChild( "Rotation2" );
 		m_Size = size;
 		
-		m_ChangeRoatation = FOLD.NONE;
+		m_ChangeRotation = FOLD.NONE;
 		m_AxisVector = Vector3.zero;
 		m_RotationColorStart = Color.white;
 		m_RotationColorEnd = Color.white;
@@ -190,10 +190,10 @@ public class PieceBase : MonoBehaviour
 		
 		m_LinkList.Clear();
 
-		m_FontChacheTrans = transform.FindChild( "Rotation1/Rotation2/Count" );	
-		if ( m_FontChacheTrans != null )
+		m_FontCacheTrans = transform.FindChild( "Rotation1/Rotation2/Count" );	
+		if ( m_FontCacheTrans != null )
 		{
-			m_SpriteFont = m_FontChacheTrans.FindChild( "Count" ).GetComponent<exSpriteFont>();
+			m_SpriteFont = m_FontCacheTrans.FindChild( "Count" ).GetComponent<exSpriteFont>();
 		}
 		
 		Transform	tempTrans = transform.FindChild( "Number" );
@@ -280,7 +280,7 @@ public class PieceBase : MonoBehaviour
 			// Each shape's art is scaled from its own reference size to m_Size. Example: a size of
 			// 75 gives a triangle scale of 0.5.
 			m_CurrentSprite.transform.localScale = Vector3.one * ( m_Size / 150.0f );
-			m_SpriteChacheTrans = m_Triangle.transform;
+			m_SpriteCacheTrans = m_Triangle.transform;
 			m_Triangle.gameObject.SetActive( true );
 			
 		}
@@ -293,7 +293,7 @@ public class PieceBase : MonoBehaviour
 			
 			m_CurrentSprite.transform.localScale = Vector3.one * ( m_Size / 80.0f );
 			
-			m_SpriteChacheTrans = m_Square.transform;
+			m_SpriteCacheTrans = m_Square.transform;
 			m_Square.gameObject.SetActive( true );
 		}
 		if (  m_Type == PieceManager.TYPE.HEXAGON )
@@ -305,7 +305,7 @@ public class PieceBase : MonoBehaviour
 			
 			m_CurrentSprite.transform.localScale = Vector3.one * ( m_Size / 108.0f );
 			
-			m_SpriteChacheTrans = m_Hexagon.transform;
+			m_SpriteCacheTrans = m_Hexagon.transform;
 			m_Hexagon.gameObject.SetActive( true );
 		}
 		
@@ -319,8 +319,8 @@ public class PieceBase : MonoBehaviour
 		
 		// The count text is moved under the shape sprite so it follows the sprite's rotation and
 		// scale.
-		m_FontChacheTrans.transform.parent = m_SpriteChacheTrans;
-		m_FontChacheTrans.transform.localScale = Vector3.one;
+		m_FontCacheTrans.transform.parent = m_SpriteCacheTrans;
+		m_FontCacheTrans.transform.localScale = Vector3.one;
 
 		Vector2	pos = Vector2.zero;
 		Vector3	rot = Vector3.zero;
@@ -329,7 +329,7 @@ public class PieceBase : MonoBehaviour
 		int	reverseDirection = -1;
 		PieceManager.GetPos( ref pos, ref q, ref rot, m_Type, m_Size, Number, m_Width, m_Height, width, height, ref reverseDirection );
 		
-		m_SpriteChacheTrans.localRotation = q;
+		m_SpriteCacheTrans.localRotation = q;
 		
 		if (m_Type == PieceManager.TYPE.HEXAGON) {
 			pos.y = pos.y - 85;
@@ -354,7 +354,7 @@ public class PieceBase : MonoBehaviour
 		// carries.
 		m_SpriteFont.transform.rotation = Quaternion.identity;
 		
-		Vector3	vec = m_FontChacheTrans.transform.localPosition;
+		Vector3	vec = m_FontCacheTrans.transform.localPosition;
 		
 		if ( m_Type == PieceManager.TYPE.SQUARE )
 		{
@@ -389,7 +389,7 @@ public class PieceBase : MonoBehaviour
 			}
 		}
 		
-		m_FontChacheTrans.transform.localPosition =  vec;
+		m_FontCacheTrans.transform.localPosition =  vec;
 
 		m_StateManager.AddState(  STATE.WAIT, typeof(PieceBase_Wait), this  );
 		m_StateManager.AddState(  STATE.ARRIVAL, typeof(PieceBase_Arrival), this  );
@@ -1255,7 +1255,7 @@ public class PieceBase : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Unfolds from 1 to 0. The fold argument goes unused; the callback reads m_ChangeRoatation on
+	/// Unfolds from 1 to 0. The fold argument goes unused; the callback reads m_ChangeRotation on
 	/// every tick.
 	/// </summary>
 	public void	iTweenRotation( FOLD fold, float speed )
@@ -1268,7 +1268,7 @@ public class PieceBase : MonoBehaviour
 					"time", speed,
 					"looptype", iTween.LoopType.none,
 					"onupdate", (Action<float>)((c) => {
-							SetRotation( m_ChangeRoatation, c );		
+							SetRotation( m_ChangeRotation, c );		
 							}),
 					"oncomplete", (Action)(() => {
 						m_RotationFinish = true;
@@ -1290,12 +1290,12 @@ public class PieceBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// With flag set, the restore only runs while the piece is in DRAG. The fold is cleared before
+	/// With dragOnly set, the restore only runs while the piece is in DRAG. The fold is cleared before
 	/// any early return, so SetRotation stops turning even when nothing is restored.
 	/// </summary>
-	public void RestoreRotation( bool flag = false )
+	public void RestoreRotation( bool dragOnly = false )
 	{
-		m_ChangeRoatation = FOLD.NONE;
+		m_ChangeRotation = FOLD.NONE;
 
 		// Nothing was saved unless ApplyRotation ran first.
 		if ( m_ApplyRotationFlag == false )
@@ -1303,7 +1303,7 @@ public class PieceBase : MonoBehaviour
 			return;
 		}
 
-		if ( flag )
+		if ( dragOnly )
 		{
 			if ( GetCurrentStateNo() != PieceBase.STATE.DRAG )
 			{
@@ -1330,7 +1330,7 @@ public class PieceBase : MonoBehaviour
 	public void ApplyRotation( FOLD fold )
 	{
 		float	checkSize = 0;
-		m_ChangeRoatation = fold;
+		m_ChangeRotation = fold;
 
 		m_ApplyRotationFlag = true;
 		
@@ -1596,7 +1596,7 @@ public class PieceBase : MonoBehaviour
 		SetActive( true );
 		
 		// The fold saved by ApplyRotation drives the unfold.
-		iTweenRotation( m_ChangeRoatation, m_RewindSpeed );
+		iTweenRotation( m_ChangeRotation, m_RewindSpeed );
 		if ( m_PilesPiece != null )
 		{
 			// The piece it was piled on gives back its count plus one for this piece, and the pile
