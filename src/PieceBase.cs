@@ -206,7 +206,7 @@ public class PieceBase : MonoBehaviour
 		if ( m_Type == PieceManager.TYPE.TRIANGLE )
 		{
 			// For triangles, m_Width flips between 0 and 1 every group of four, not the column.
-			m_Width = Number / 4 % 2;
+			m_Width = Number / PieceManager.TRIANGLE_BLOCK_NUM % 2;
 			m_Height = Number / width;
 		}
 		
@@ -279,7 +279,7 @@ public class PieceBase : MonoBehaviour
 			
 			// Each shape's art is scaled from its own reference size to m_Size. Example: a size of
 			// 75 gives a triangle scale of 0.5.
-			m_CurrentSprite.transform.localScale = Vector3.one * ( m_Size / 150.0f );
+			m_CurrentSprite.transform.localScale = Vector3.one * ( m_Size / PieceManager.TRIANGLE_SIZE );
 			m_SpriteCacheTrans = m_Triangle.transform;
 			m_Triangle.gameObject.SetActive( true );
 			
@@ -291,7 +291,7 @@ public class PieceBase : MonoBehaviour
 				m_CurrentSprite = m_Square.gameObject;
 			}
 			
-			m_CurrentSprite.transform.localScale = Vector3.one * ( m_Size / 80.0f );
+			m_CurrentSprite.transform.localScale = Vector3.one * ( m_Size / PieceManager.SQUARE_SIZE );
 			
 			m_SpriteCacheTrans = m_Square.transform;
 			m_Square.gameObject.SetActive( true );
@@ -303,7 +303,7 @@ public class PieceBase : MonoBehaviour
 				m_CurrentSprite = m_Hexagon.gameObject;
 			}
 			
-			m_CurrentSprite.transform.localScale = Vector3.one * ( m_Size / 108.0f );
+			m_CurrentSprite.transform.localScale = Vector3.one * ( m_Size / PieceManager.HEXAGON_SIZE );
 			
 			m_SpriteCacheTrans = m_Hexagon.transform;
 			m_Hexagon.gameObject.SetActive( true );
@@ -678,7 +678,7 @@ public class PieceBase : MonoBehaviour
 		{
 			// Triangles come in groups of four; the index modulo four picks which of the four it
 			// is, and with it the offsets to its neighbours.
-			int		m = number % 4;
+			int		m = number % PieceManager.TRIANGLE_BLOCK_NUM;
 			int		x = number % width;
 			int		max = width * height;
 			
@@ -1359,22 +1359,22 @@ public class PieceBase : MonoBehaviour
 
 			// The quarter a triangle holds within its group of four sets Rotation1, so every
 			// triangle folds in its own local frame.
-			if ( ( Number % 4 ) == 0 )
+			if ( ( Number % PieceManager.TRIANGLE_BLOCK_NUM ) == 0 )
 			{
 				m_Rotation1Trans.localRotation = Quaternion.Euler( 0, 0, 270 );
 			}
 
-			if ( ( Number % 4 ) == 1 )
+			if ( ( Number % PieceManager.TRIANGLE_BLOCK_NUM ) == 1 )
 			{
 				m_Rotation1Trans.localRotation = Quaternion.Euler( 0, 0, 180 );
 			}
 
-			if ( ( Number % 4 ) == 2 )
+			if ( ( Number % PieceManager.TRIANGLE_BLOCK_NUM ) == 2 )
 			{
 				m_Rotation1Trans.localRotation = Quaternion.Euler( 0, 0, 90 );
 			}
 
-			if ( ( Number % 4 ) == 3 )
+			if ( ( Number % PieceManager.TRIANGLE_BLOCK_NUM ) == 3 )
 			{
 				m_Rotation1Trans.localRotation = Quaternion.Euler( 0, 0, 0 );
 			}
