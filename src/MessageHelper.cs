@@ -19,8 +19,8 @@ public class MessageHelper : MonoBehaviour {
 			{
 				if(m_CommonMessage)
 				{
-					Message.Common_msg id = (Message.Common_msg)(int)Enum.Parse(typeof(Message.Common_msg), m_Mesage_ID, false);
-					string ret = App.UI.GetCommonMessage((Message.Common_msg)id);
+					Message.Common_msg id = (Message.Common_msg)Enum.Parse(typeof(Message.Common_msg), m_Mesage_ID, false);
+					string ret = App.UI.GetCommonMessage(id);
 					if(!string.IsNullOrEmpty(ret))
 					{
 						label.text = ret;
@@ -29,8 +29,8 @@ public class MessageHelper : MonoBehaviour {
 				}
 				else
 				{
-					Message.Game_msg id = (Message.Game_msg)(int)Enum.Parse(typeof(Message.Game_msg), m_Mesage_ID, false);
-					string ret = App.UI.GetGameMessage((Message.Game_msg)id);
+					Message.Game_msg id = (Message.Game_msg)Enum.Parse(typeof(Message.Game_msg), m_Mesage_ID, false);
+					string ret = App.UI.GetGameMessage(id);
 					if(!string.IsNullOrEmpty(ret))
 					{
 						label.text = ret;
