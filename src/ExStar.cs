@@ -18,7 +18,7 @@ public class ExStar : MonoBehaviour {
 	/// <summary>
 	/// フラグ
 	/// </summary>
-	private bool m_Flag;
+	private bool m_Returning;
 
 	/// <summary>
 	/// 元のアルファ
@@ -63,11 +63,11 @@ public class ExStar : MonoBehaviour {
 
 		if (Random.Range (0, 2) <= 0)
 		{
-			m_Flag = true;
+			m_Returning = true;
 		}
 		else
 		{
-			m_Flag = false;
+			m_Returning = false;
 		}
 		
 		m_Time = Random.Range (0.0F, m_TimeMax);
@@ -93,14 +93,14 @@ public class ExStar : MonoBehaviour {
 			return;
 		}
 		
-		if (!m_Flag)
+		if (!m_Returning)
 		{
 			m_Time = Mathf.Clamp (m_Time + Time.deltaTime, 0.0F, m_TimeMax);
 			m_Sprite.color = Color.Lerp (m_BaseColor, m_EndColor, m_Time/m_TimeMax);
 			
 			if (m_Time >= m_TimeMax)
 			{
-				m_Flag = true;
+				m_Returning = true;
 			}
 		}
 		else
@@ -110,7 +110,7 @@ public class ExStar : MonoBehaviour {
 
 			if (m_Time <= 0.0F)
 			{
-				m_Flag = false;
+				m_Returning = false;
 			}
 		}
 	}
