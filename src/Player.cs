@@ -140,7 +140,7 @@ public class Player : Singleton<Player>
     /// <param name='action'>
     /// Action.
     /// </param>
-    public void PlayerThrowEnegyCore( System.Action action )
+    public void PlayerThrowEnergyCore( System.Action action )
     {
         // Use enegy core to active atr
         m_SpriteAnimation.Play("player_throw");

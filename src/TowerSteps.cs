@@ -95,7 +95,7 @@ public class TowerSteps : MonoBehaviour {
             if (stepCount == m_PathList.Count && !CustomSaveData.save_field.triangleClear && per == 1 && 
                 Player.I.TowerIndex == (int)TowerType && Player.I.TowerStepIndex == stepCount)
             {
-                Player.I.PlayerThrowEnegyCore(() =>
+                Player.I.PlayerThrowEnergyCore(() =>
                     {
                         CustomSaveData.save_field.triangleClear = true;
                         CustomSaveData.Save();
@@ -117,7 +117,7 @@ public class TowerSteps : MonoBehaviour {
                 Player.I.TowerIndex == (int)TowerType && 
                 Player.I.TowerStepIndex == stepCount)
             {
-                Player.I.PlayerThrowEnegyCore(() =>
+                Player.I.PlayerThrowEnergyCore(() =>
                     {
                         CustomSaveData.save_field.squareClear = true;
                         CustomSaveData.Save();
@@ -141,7 +141,7 @@ public class TowerSteps : MonoBehaviour {
                 Player.I.TowerIndex == (int)TowerType && 
                 Player.I.TowerStepIndex == stepCount)
             {
-                Player.I.PlayerThrowEnegyCore(() =>
+                Player.I.PlayerThrowEnergyCore(() =>
                     {
                         
                         CustomSaveData.save_field.hexagonClear = true;
