@@ -301,54 +301,54 @@ public class Player : Singleton<Player>
     /// </summary>
     public IEnumerator _JumpToTower(System.Action action)
     {
-        Transform[] m_Towers = GameCoreControl.I.TowerSteps[m_TowerIndex].GetProgressPathArray();
-        Transform[] m_AllTowers = GameCoreControl.I.TowerSteps[m_TowerIndex].PathArray;
+        Transform[] progressPath = GameCoreControl.I.TowerSteps[m_TowerIndex].GetProgressPathArray();
+        Transform[] fullPath = GameCoreControl.I.TowerSteps[m_TowerIndex].PathArray;
         Singleton<StageCamera>.I.XLock = true;
         GameUI.I.ControllerEnabled = false;
         GameCoreControl.I.EscapeLock = true;
         // A path of 0 or 1 points counts as staying on the ground.
-        if (m_Towers.Length > 1)
+        if (progressPath.Length > 1)
         {
             m_IsTower = true;
         }
 
         // Animate the path
-		int defferedCounter = m_TowerStepIndex;
+		int deferredCounter = m_TowerStepIndex;
 		
         // Starts at m_TowerStepIndex, so steps climbed earlier are not replayed.
-        for (int index = m_TowerStepIndex; index < m_Towers.Length; index++)
+        for (int index = m_TowerStepIndex; index < progressPath.Length; index++)
         {
             iTween.MoveTo(this.gameObject, iTween.Hash(
-                "position", (m_Towers[index].position + (Vector3.back * 10f )),
+                "position", (progressPath[index].position + (Vector3.back * 10f )),
                 "easetype", iTween.EaseType.easeOutBack,
                 "time", TOWER_MOUNT_DURATION,
                 "oncomplete", new Action(delegate () {
-                    defferedCounter++;
+                    deferredCounter++;
 		            int handle = App.Sound.PlaySE("STEP",1);
-		            App.Sound.SetPitch(handle, 0.1f*defferedCounter);
+		            App.Sound.SetPitch(handle, 0.1f*deferredCounter);
             	})));
             
             // Waits until this hop's tween finishes before moving on to the next index.
-            while(defferedCounter <= index)
+            while(deferredCounter <= index)
             {
                 yield return new WaitForEndOfFrame();
             }
         }
 
         // Kept at least 1 so a later climb skips index 0.
-        m_TowerStepIndex = Mathf.Max(m_Towers.Length, 1);
+        m_TowerStepIndex = Mathf.Max(progressPath.Length, 1);
 
         // Only part of the path is reached: mark the next step. Otherwise the whole tower is done:
         // effect at the tower itself.
-        if (m_Towers.Length < m_AllTowers.Length)
+        if (progressPath.Length < fullPath.Length)
         {
-            int index = m_Towers.Length;
-            if (m_Towers.Length == 0)
+            int index = progressPath.Length;
+            if (progressPath.Length == 0)
             {
                 // With nothing reached, mark index 1, because index 0 is the root.
                 index = 1;
             }
-            Transform nextTrans = m_AllTowers[index];
+            Transform nextTrans = fullPath[index];
             if (nextTrans != null)
             {
                 if (nextTrans.GetComponent<exSprite>() != null)
