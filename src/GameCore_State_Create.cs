@@ -40,30 +40,30 @@ public class GameCore_State_Create : State<GameCoreControl>
 		if ( _type == PieceManager.TYPE.TRIANGLE ){
 			// Triangle boards are always built as 8 by 3.
 			_size = Singleton<PieceManager>.I.TriangleSize;
-			_xCount = 8;
-			_yCount = 3;
+			_xCount = PieceManager.TRIANGLE_WIDTH;
+			_yCount = PieceManager.TRIANGLE_HEIGHT;
 		}
 		//----------
 		if ( _type == PieceManager.TYPE.SQUARE ){
 			// Square boards are always built as 5 by 5.
 			_size = Singleton<PieceManager>.I.SquareSize;
-			_xCount = 5;
-			_yCount = 5;
+			_xCount = PieceManager.SQUARE_WIDTH;
+			_yCount = PieceManager.SQUARE_HEIGHT;
 		}
 		//----------
 		if ( _type == PieceManager.TYPE.HEXAGON ){
 			// Hexagon boards are always built as 5 by 6.
 			_size = Singleton<PieceManager>.I.HexagonSize;
-			_xCount = 5;
-			_yCount = 6;
+			_xCount = PieceManager.HEXAGON_WIDTH;
+			_yCount = PieceManager.HEXAGON_HEIGHT;
 		}
 		//----------
 		Owner.TempList = new List<PieceData> ();
 		//----------
-		bool _b = Owner.StageCreateControl.Create ( ref Owner.TempList , _type , _kind , _xCount , _yCount , Owner.SettingCount , Owner.SettingMinCount );
+		bool _created = Owner.StageCreateControl.Create ( ref Owner.TempList , _type , _kind , _xCount , _yCount , Owner.SettingCount , Owner.SettingMinCount );
 		// If stage generation fails, everything is cleared and control returns to the debug create
 		// state instead of starting play.
-		if ( !_b ){
+		if ( !_created ){
 			Owner.Clear ( false );
 			Owner.ChangeState ( GameCoreControl.STATE.DEBUG_CREATE );
 			return;
