@@ -42,19 +42,19 @@ public class GameCore_State_ReWind : State<GameCoreControl>
 			//-------
 			m_RewindCount = Mathf.Clamp ( m_RewindCount + m_RewindCount , 0 , 25 );
 			//----------
-			float _f = 1.0f - ( (float)m_RewindCount / 25f );
+			float _duration = 1.0f - ( m_RewindCount / 25f );
 			//-------
-			_f *= 0.18f;
+			_duration *= 0.18f;
 			//-------
-			if ( _f <= 0.01f ){
+			if ( _duration <= 0.01f ){
 				// The count doubles each step (2, 4, 8, 16, 25) so the duration falls from 0.18
 				// times 0.92, about 0.166, to the floor of 0.01.
-				_f = 0.01f;
+				_duration = 0.01f;
 			}
 			//--------
 			_piece = Owner.MoveList[0];
 			//-------
-			if ( _piece.GetCurrentStateNo () == PieceBase.STATE.FADE_OUT_COMPLETE && _piece.ChangeFadeIn ( _f ) ){
+			if ( _piece.GetCurrentStateNo () == PieceBase.STATE.FADE_OUT_COMPLETE && _piece.ChangeFadeIn ( _duration ) ){
 				//--------
 				Owner.SEPitch -= 0.05f;
 				//-----------
@@ -66,7 +66,7 @@ public class GameCore_State_ReWind : State<GameCoreControl>
 				Owner.DeleteMoveList ( _piece );
 			} else {
 				//--------
-				if ( _piece.GetCurrentStateNo () == PieceBase.STATE.ROTATION_CLOSE_COMPLETE && _piece.ChangeRotationOpen ( _f ) ){
+				if ( _piece.GetCurrentStateNo () == PieceBase.STATE.ROTATION_CLOSE_COMPLETE && _piece.ChangeRotationOpen ( _duration ) ){
 					//--------
 					Owner.SEPitch -= 0.05f;
 					//-----------
@@ -95,22 +95,22 @@ public class GameCore_State_ReWind : State<GameCoreControl>
 		//-------
 		for ( int i = 0; i < Singleton<PieceManager>.I.PieceList.Count; i++ ){
 			//------
-			PieceBase.STATE _s = Singleton<PieceManager>.I.PieceList[i].GetCurrentStateNo ();
+			PieceBase.STATE _state = Singleton<PieceManager>.I.PieceList[i].GetCurrentStateNo ();
 			//--------
-			if ( _s == PieceBase.STATE.ROTATION_BACK ){
+			if ( _state == PieceBase.STATE.ROTATION_BACK ){
 				// A piece in any of these animating states blocks the next rewind step.
 				return false;
 			}
 			//-------
-			if ( _s == PieceBase.STATE.FALL ){
+			if ( _state == PieceBase.STATE.FALL ){
 				return false;
 			}
 			//-------
-			if ( _s == PieceBase.STATE.ROTATION_OPEN ){
+			if ( _state == PieceBase.STATE.ROTATION_OPEN ){
 				return false;
 			}
 			//--------
-			if ( _s == PieceBase.STATE.FADE_IN ){
+			if ( _state == PieceBase.STATE.FADE_IN ){
 				return false;
 			}
 		}

@@ -47,14 +47,14 @@ public class GameCore_State_ReWind2 : State<GameCoreControl>
 			//-------
 			m_RewindCount = Mathf.Clamp ( m_RewindCount + m_RewindCount , 0 , 25 );
 			//----------
-			float _f = 1.0f - ( (float)m_RewindCount / 25f );
+			float _duration = 1.0f - ( m_RewindCount / 25f );
 			//-------
-			_f *= 0.18f;
+			_duration *= 0.18f;
 			//-------
-			if ( _f <= 0.01f ){
+			if ( _duration <= 0.01f ){
 				// Duration starts at about 0.166 and shrinks to the 0.01 floor as the count
 				// doubles up to 25.
-				_f = 0.01f;
+				_duration = 0.01f;
 			}
 			//--------
 			_piece = Owner.MoveList[0];
@@ -68,7 +68,7 @@ public class GameCore_State_ReWind2 : State<GameCoreControl>
 				
 			} else {
 				//--------
-				if ( _piece.GetCurrentStateNo () == PieceBase.STATE.ROTATION_CLOSE_COMPLETE && _piece.ChangeRotationOpen ( _f ) ){
+				if ( _piece.GetCurrentStateNo () == PieceBase.STATE.ROTATION_CLOSE_COMPLETE && _piece.ChangeRotationOpen ( _duration ) ){
 					//--------
 					Owner.SEPitch -= 0.05f;
 					//-----------
@@ -97,22 +97,22 @@ public class GameCore_State_ReWind2 : State<GameCoreControl>
 		//-------
 		for ( int i = 0; i < Singleton<PieceManager>.I.PieceList.Count; i++ ){
 			//------
-			PieceBase.STATE _s = Singleton<PieceManager>.I.PieceList[i].GetCurrentStateNo ();
+			PieceBase.STATE _state = Singleton<PieceManager>.I.PieceList[i].GetCurrentStateNo ();
 			//--------
-			if ( _s == PieceBase.STATE.ROTATION_BACK ){
+			if ( _state == PieceBase.STATE.ROTATION_BACK ){
 				// Any of these animating states postpones the rewind by a frame.
 				return false;
 			}
 			//-------
-			if ( _s == PieceBase.STATE.FALL ){
+			if ( _state == PieceBase.STATE.FALL ){
 				return false;
 			}
 			//-------
-			if ( _s == PieceBase.STATE.ROTATION_OPEN ){
+			if ( _state == PieceBase.STATE.ROTATION_OPEN ){
 				return false;
 			}
 			//--------
-			if ( _s == PieceBase.STATE.FADE_IN ){
+			if ( _state == PieceBase.STATE.FADE_IN ){
 				return false;
 			}
 		}
