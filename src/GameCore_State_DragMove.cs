@@ -31,7 +31,7 @@ public class GameCore_State_DragMove : State<GameCoreControl>
 		// Filled by ApplyDrag and passed on to ApplyDragPiece.
 		Vector3 _drag = Vector3.zero;
 		//----------
-		PieceBase _p = null;
+		PieceBase _hit = null;
 		//----------
 		if ( !Common.GetTouchPosition ( ref _pos ) ){
 			//---------
@@ -54,9 +54,9 @@ public class GameCore_State_DragMove : State<GameCoreControl>
 			}
 		} else {
 			//-------
-			if ( Singleton<PieceManager>.I.ApplyDrag ( Owner.TouchPos , ref _drag , ref Owner.CurrentSelect , ref Owner.DragFold , ref _p , ref Owner.TargetPiece ) ){
+			if ( Singleton<PieceManager>.I.ApplyDrag ( Owner.TouchPos , ref _drag , ref Owner.CurrentSelect , ref Owner.DragFold , ref _hit , ref Owner.TargetPiece ) ){
 				//-------
-				if ( Owner.ApplyDragPiece ( _p , ref _drag , ref _pos ) ){
+				if ( Owner.ApplyDragPiece ( _hit , ref _drag , ref _pos ) ){
 					// Goes straight to the end of the drag once the piece has been applied.
 					Owner.ChangeState ( GameCoreControl.STATE.DRAG_END );
 				}

@@ -46,32 +46,32 @@ public class GameCore_State_DragStart : State<GameCoreControl>
 		// ----------- //
 		Vector3 _pos = Vector3.zero;
 		//---------------
-		PieceBase _p = Singleton<PieceManager>.I.TouchCheck ( ref _pos );
+		PieceBase _piece = Singleton<PieceManager>.I.TouchCheck ( ref _pos );
 		// タッチがあったかどうか.
-		if ( _p != null ){
+		if ( _piece != null ){
 			//-------
 			if ( Owner.NowTutorial && Singleton<GameCoreControl>.I.ModeSelect == PieceManager.TYPE.TRIANGLE ){
 				//--------
-				if ( !Owner.FingerControl.CheckLock ( 0 , _p.Number ) ){
+				if ( !Owner.FingerControl.CheckLock ( 0 , _piece.Number ) ){
 					// During the tutorial only the piece that the finger hint allows can be picked
 					// up.
 					return;
 				}
 			}
 			//-------
-			if ( Owner.DragPieceList.Contains ( _p ) ){
+			if ( Owner.DragPieceList.Contains ( _piece ) ){
 				// A piece that is already in the drag list cannot be grabbed a second time.
 				return;
 			}
 			//-------
-			if ( !_p.ChangeDrag () ){
+			if ( !_piece.ChangeDrag () ){
 				// The piece refused to enter the drag state, so nothing is selected.
 				return;
 			}
 			//-------
 			Owner.TouchPos = _pos;
 			//-----------
-			Owner.CurrentSelect = _p;
+			Owner.CurrentSelect = _piece;
 			// Records every dragged piece so the same piece cannot be picked again while it is in
 			// this list.
 			Owner.DragPieceList.Add ( Owner.CurrentSelect );

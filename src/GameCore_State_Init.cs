@@ -6,7 +6,7 @@ using UnityEngine;
 public class GameCore_State_Init : State<GameCoreControl>
 {
 	//----------
-	private bool m_Flag = true;
+	private bool m_RequestFadeIn = true;
 
 	/// <summary>
 	/// 開始時に呼びだされます.
@@ -14,7 +14,7 @@ public class GameCore_State_Init : State<GameCoreControl>
 	public override void OnEnter ()
 	{
 		//----
-		m_Flag = true;
+		m_RequestFadeIn = true;
 		// 初期化.
 		Owner.Clear ( false );
 		// 時間初期化.
@@ -50,8 +50,8 @@ public class GameCore_State_Init : State<GameCoreControl>
 		//----------
 		if ( !App.UI.CheckFadeOut () ){
 			// The flag makes sure FadeIn is requested only once while the fade completes.
-			if ( m_Flag ){
-				m_Flag = false;
+			if ( m_RequestFadeIn ){
+				m_RequestFadeIn = false;
 				App.UI.FadeIn ( ( )=>
 				              {
 					Owner.ChangeState ( GameCoreControl.STATE.MAIN );

@@ -7,7 +7,7 @@ using UnityEngine;
 public class GameCore_State_Main : State<GameCoreControl>
 {
 	//-----------
-	private bool m_Flag;
+	private bool m_AllArrived;
 
 	/// <summary>
 	/// 開始時に呼びだされます.
@@ -15,7 +15,7 @@ public class GameCore_State_Main : State<GameCoreControl>
 	public override void OnEnter ()
 	{
 		//------
-		m_Flag = Singleton<PieceManager>.I.AllArrival ();
+		m_AllArrived = Singleton<PieceManager>.I.AllArrival ();
 	}
 	
 	/// <summary>
@@ -33,7 +33,7 @@ public class GameCore_State_Main : State<GameCoreControl>
 		// 全てのコマが到着した.
 		if ( !Singleton<PieceManager>.I.CheckArrival () ){
 			// チュートリアルの場合.
-			if ( Owner.NowTutorial && m_Flag && Singleton<GameCoreControl>.I.ModeSelect == PieceManager.TYPE.TRIANGLE ){
+			if ( Owner.NowTutorial && m_AllArrived && Singleton<GameCoreControl>.I.ModeSelect == PieceManager.TYPE.TRIANGLE ){
 				//--------
 				Owner.FingerControl.AddPosition ( Singleton<PieceManager>.I.PieceDic[10].GetPosition () , 10 );
 				// Initial tutorial finger path, added only if every piece had arrived when this
