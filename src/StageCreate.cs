@@ -47,9 +47,9 @@ public class PieceData
 		BlockNumber = data.BlockNumber;
     }
 
-	public void Clear(bool flag = true)
+	public void Clear(bool clearEnableCount = true)
 	{
-		if (flag)
+		if (clearEnableCount)
 		{
 			EnableCount = -1;
 		}
@@ -81,7 +81,6 @@ public class StageCreate
 	{
 		int count = 0;
 		int tempCount = 0;
-		System.TimeSpan timeSpan = System.TimeSpan.Zero;
 		System.DateTime tempDateTime = System.DateTime.Now;
 
 		Common.Log("startTime " + tempDateTime);
@@ -382,26 +381,26 @@ public class StageCreate
 	}
 
 	// 次に置けるかランダムチェックへ
-	public bool CheckRandomSet(ref List<PieceData> list, ref List<int> randomList, ref int index, ref int temp)
+	public bool CheckRandomSet(ref List<PieceData> list, ref List<int> randomList, ref int index, ref int randomSetIndex)
 	{
-		temp = -1;
-		int tryCount = 0;
+		randomSetIndex = -1;
+		int candidate = 0;
 
 		for (int loop = 0; loop < randomList.Count; loop++)
 		{
-			temp = loop;
-			tryCount = randomList[temp];
+			randomSetIndex = loop;
+			candidate = randomList[randomSetIndex];
 
 			// ピースも地点も無い時
-			if (!list[tryCount].CheckDrag())
+			if (!list[candidate].CheckDrag())
 			{
-				index = tryCount;
+				index = candidate;
 				return true;
 			}
 		}
 
 		index = -1;
-		temp = -1;
+		randomSetIndex = -1;
 		return false;
 	}
 
@@ -415,17 +414,17 @@ public class StageCreate
 				return false;
 			}
 
-			bool flag = false;
+			bool hasFreeLink = false;
 			for (int loop = 0; loop < data.LinkList.Count; loop++)
 			{
 				if (!data.LinkList[loop].CheckDrag())
 				{
-					flag = true;
+					hasFreeLink = true;
 					break;
 				}
 			}
 
-			if(!flag)
+			if(!hasFreeLink)
 			{
 				return false;
 			}
@@ -659,19 +658,19 @@ public class StageCreate
 	public bool CheckBlockCount(ref List<PieceData> list, PieceData current, int minBlock, ref int blockCount)
 	{
 		int blockNumber = 1;
-		int blockCount2 = 0;
+		int blockSize = 0;
 
 		for (int loop = 0; loop < list.Count; loop++)
 		{
-			blockCount2 = 0;
+			blockSize = 0;
 			// A free cell with no free neighbour is a region of its own.
-			if (CheckBlockCount(loop, ref list, blockNumber, ref blockCount2, current) || !list[loop].CheckDrag())
+			if (CheckBlockCount(loop, ref list, blockNumber, ref blockSize, current) || !list[loop].CheckDrag())
 			{
 				blockNumber++;
 
-				// blockCount2 counts the cells reached through links, so a single isolated cell
+				// blockSize counts the cells reached through links, so a single isolated cell
 				// counts as 0 and fails any positive minBlock.
-				if (blockCount2 < minBlock)
+				if (blockSize < minBlock)
 				{
 					return false;
 				}
@@ -685,7 +684,7 @@ public class StageCreate
 
 	private bool CheckBlockCount(int index, ref List<PieceData> list, int blockNumber, ref int blockConti, PieceData current)
 	{
-		bool flag = false;
+		bool hasFreeLink = false;
 		int tempIndex = 0;
 
 		for (int loop = 0; loop < list[index].LinkList.Count; loop++)
@@ -699,11 +698,11 @@ public class StageCreate
 
 				CheckBlockCount(tempIndex, ref list, blockNumber, ref blockConti, current);
 
-				flag = true;
+				hasFreeLink = true;
 			}
 		}
 
-		return flag;
+		return hasFreeLink;
 	}
 
 	// ピースが残せるかどうかを判定する物
@@ -722,30 +721,30 @@ public class StageCreate
 		// Counts free cells that have at most one free neighbour; current's cell counts as free
 		// because that piece can still step into it.
 		int singleCount = 0;
-		int singleCount2 = 0;
+		int freeLinkCount = 0;
 
 		for (int loop = 0; loop < list.Count; loop++)
 		{
 			if (!list[loop].CheckDrag())
 			{
-				singleCount2 = 0;
+				freeLinkCount = 0;
 
 				for (int loop2 = 0; loop2 < list[loop].LinkList.Count; loop2++)
 				{
 					// ピースも地点もないなら
 					if (!list[loop].LinkList[loop2].CheckDrag())
 					{
-						singleCount2++;
+						freeLinkCount++;
 					}
 					// ピースが残っていても、"記録したピースの場合は" 邪魔ではなくなる
 					else if (current != null && current.Number == list[loop].LinkList[loop2].Number)
 					{
-						singleCount2++;
+						freeLinkCount++;
 					}
 				}
 
 				// 単独か
-				if (singleCount2 <= 1)
+				if (freeLinkCount <= 1)
 				{
 					singleCount++;
 				}
