@@ -244,7 +244,7 @@ public class GameCore_State_Settings : State<GameCoreControl>
 			Owner.QuestSettingData.SettingKind = (PieceManager.KIND)((int)Owner.QuestSettingData.SettingKind + 1);
 			// Values of 21 or more wrap to KIND_01, so kinds are cycled over the int range 0..20.
 			// This assumes that range covers KIND_01..KIND_21 in enum order.
-			if ((int)Owner.QuestSettingData.SettingKind >= 21)
+			if ((int)Owner.QuestSettingData.SettingKind >= (int)PieceManager.KIND.NUM)
 			{
 				Owner.QuestSettingData.SettingKind = PieceManager.KIND.KIND_01;
 			}
@@ -255,7 +255,7 @@ public class GameCore_State_Settings : State<GameCoreControl>
 		if (GUI.Button(new Rect(Screen.width * 0.3f, Screen.height * 0.5f, Screen.width * 0.4f, Screen.height * 0.2f), "KIND:" + Owner.QuestSettingData.SettingKind))
 		{
 			Owner.QuestSettingData.SettingKind = (PieceManager.KIND)((int)Owner.QuestSettingData.SettingKind + 1);
-			if ((int)Owner.QuestSettingData.SettingKind >= 21)
+			if ((int)Owner.QuestSettingData.SettingKind >= (int)PieceManager.KIND.NUM)
 			{
 				Owner.QuestSettingData.SettingKind = PieceManager.KIND.KIND_01;
 			}
@@ -277,7 +277,7 @@ public class GameCore_State_Settings : State<GameCoreControl>
 		{
 			Owner.QuestSettingData.SettingType = (PieceManager.TYPE)((int)Owner.QuestSettingData.SettingType + 1);
 			// Types are cycled over 0..2, and 3 or more wraps to TRIANGLE.
-			if ((int)Owner.QuestSettingData.SettingType >= 3)
+			if ((int)Owner.QuestSettingData.SettingType >= (int)PieceManager.TYPE.NUM)
 			{
 				Owner.QuestSettingData.SettingType = PieceManager.TYPE.TRIANGLE;
 			}
@@ -287,14 +287,14 @@ public class GameCore_State_Settings : State<GameCoreControl>
 		if (GUI.Button(new Rect(Screen.width * 0.3f, Screen.height * 0.7f, Screen.width * 0.4f, Screen.height * 0.2f), "TYPE:" + Owner.QuestSettingData.SettingType))
 		{
 			Owner.QuestSettingData.SettingType = (PieceManager.TYPE)((int)Owner.QuestSettingData.SettingType + 1);
-			if ((int)Owner.QuestSettingData.SettingType >= 3)
+			if ((int)Owner.QuestSettingData.SettingType >= (int)PieceManager.TYPE.NUM)
 			{
 				Owner.QuestSettingData.SettingType = PieceManager.TYPE.TRIANGLE;
 			}
 			// Only the TYPE label click recomputes size, applies the width and height for the new
 			// type, pushes the data and restarts through INIT. The arrow buttons change the type
 			// alone.
-			Owner.SettingSize = Singleton<PieceManager>.I.GetSize((PieceManager.TYPE)Owner.QuestSettingData.SettingType);
+			Owner.SettingSize = Singleton<PieceManager>.I.GetSize(Owner.QuestSettingData.SettingType);
 			ApplyLength();
 			Owner.ApplyData();
 			Owner.ChangeState(GameCoreControl.STATE.INIT);
@@ -342,22 +342,22 @@ public class GameCore_State_Settings : State<GameCoreControl>
 	{
 		// Type value 0 is given an 8 by 3 grid, SQUARE 5 by 5 and HEXAGON 5 by 6. Any other type
 		// value leaves width and height unchanged.
-		if ((int)Owner.QuestSettingData.SettingType == 0)
+		if (Owner.QuestSettingData.SettingType == PieceManager.TYPE.TRIANGLE)
 		{
-			Owner.QuestSettingData.SettingWidth		= 8;
-			Owner.QuestSettingData.SettingHeight	= 3;
+			Owner.QuestSettingData.SettingWidth		= PieceManager.TRIANGLE_WIDTH;
+			Owner.QuestSettingData.SettingHeight	= PieceManager.TRIANGLE_HEIGHT;
 		}
 
 		if (Owner.QuestSettingData.SettingType == PieceManager.TYPE.SQUARE)
 		{
-			Owner.QuestSettingData.SettingWidth		= 5;
-			Owner.QuestSettingData.SettingHeight	= 5;
+			Owner.QuestSettingData.SettingWidth		= PieceManager.SQUARE_WIDTH;
+			Owner.QuestSettingData.SettingHeight	= PieceManager.SQUARE_HEIGHT;
 		}
 
 		if (Owner.QuestSettingData.SettingType == PieceManager.TYPE.HEXAGON)
 		{
-			Owner.QuestSettingData.SettingWidth = 5;
-			Owner.QuestSettingData.SettingHeight = 6;
+			Owner.QuestSettingData.SettingWidth = PieceManager.HEXAGON_WIDTH;
+			Owner.QuestSettingData.SettingHeight = PieceManager.HEXAGON_HEIGHT;
 		}
 	}
 }
