@@ -62,7 +62,7 @@ public class QuestDataControl : Singleton<QuestDataControl>
 				QuestionAround[i] = new GameController.AssetQuestion();
 				QuestionAround[i].questionData = list;
 				QuestionAround[i].questionIndex = QuestionAroundObj.Param[i].QuestionIndex;
-				QuestionAround[i].Level = (int)QuestionAroundObj.Param[i].Level;
+				QuestionAround[i].Level = QuestionAroundObj.Param[i].Level;
 				// Overwrites the loaded asset's level with the table value, so the table wins over
 				// the asset.
 				QuestionAround[i].questionData.questSettingData.SettingLevel = QuestionAroundObj.Param[i].Level;
@@ -96,15 +96,15 @@ public class QuestDataControl : Singleton<QuestDataControl>
 	/// Shuffles matching puzzles into m_QuestionList by random insertion, skipping any already
 	/// played this run.
 	/// </summary>
-	public void QuestConstruct(List<QuestionDataList> list, int index1, int index2)
+	public void QuestConstruct(List<QuestionDataList> list, int level1, int level2)
 	{
 		for (int i = 0; i < list.Count; i ++)
 		{
 			if (m_PlayList.Contains (list [i]))
 				continue;
 
-			if (list[i].questSettingData.SettingLevel == index1 ||
-				list[i].questSettingData.SettingLevel == index2) {
+			if (list[i].questSettingData.SettingLevel == level1 ||
+				list[i].questSettingData.SettingLevel == level2) {
 
 				// Upper bound is exclusive for ints, so Count + 1 allows appending at the end.
 				m_QuestionList.Insert(Random.Range(0, m_QuestionList.Count + 1), list[i]);
@@ -114,23 +114,23 @@ public class QuestDataControl : Singleton<QuestDataControl>
 
 	public QuestionDataList GetCurrentQuest(PieceManager.TYPE type, float time)
 	{
-		List<QuestionDataList> m_temp = null;
+		List<QuestionDataList> typeList = null;
 		m_QuestionList.Clear();
 
 		if (type == PieceManager.TYPE.TRIANGLE)
-			m_temp = m_Triangle;
+			typeList = m_Triangle;
 
 		if (type == PieceManager.TYPE.SQUARE)
-			m_temp = m_Square;
+			typeList = m_Square;
 
 		if (type == PieceManager.TYPE.HEXAGON)
-			m_temp = m_Hexagon;
+			typeList = m_Hexagon;
 
 		// first tutorial
 		if (type == PieceManager.TYPE.TRIANGLE && GameCoreControl.I.NowTutorial) {
-			for (int i = 0; i < m_temp.Count; i ++) {
-				if (m_temp[i].questSettingData.SettingLevel == 0) {
-					return m_temp[i];
+			for (int i = 0; i < typeList.Count; i ++) {
+				if (typeList[i].questSettingData.SettingLevel == 0) {
+					return typeList[i];
 				}
 			}
 		}
@@ -138,17 +138,17 @@ public class QuestDataControl : Singleton<QuestDataControl>
 		// More time left picks easier levels: 50 or more gives level 1 only, 25 to 50 gives levels
 		// 1 and 2, less gives 2 and 3.
 		if (time >= 50f)
-			QuestConstruct(m_temp, 1, 1);
+			QuestConstruct(typeList, 1, 1);
 		else if (time >= 25f)
-			QuestConstruct(m_temp, 1, 2);
+			QuestConstruct(typeList, 1, 2);
 		else
-			QuestConstruct(m_temp, 2, 3);
+			QuestConstruct(typeList, 2, 3);
 
 		
 		// Falls back to the first pool entry once every matching puzzle has been played; throws if
 		// the pool is empty.
 		if (m_QuestionList.Count <= 0)
-			return m_temp[0];
+			return typeList[0];
 		else
 		{
 			int index = Mathf.Clamp(Random.Range(0, m_QuestionList.Count), 0, m_QuestionList.Count - 1);
