@@ -196,12 +196,10 @@ public class SoundManager : Singleton<SoundManager>
 	/// </summary>
 	private string GetBGMKey(int handle)
 	{
-		string BGM_Key = m_BGMs
+		return m_BGMs
 			.Where(entry => entry.Value.UniqueNumber == handle)
 			.Select(entry => entry.Key)
 			.FirstOrDefault();
-
-		return BGM_Key;
 	}
 
     /// <summary>
@@ -314,7 +312,7 @@ public class SoundManager : Singleton<SoundManager>
     {
 	    if(!SaveData.SystemSaveData.BGEnabled)
 		{
-			return -1;
+			return SoundManager.ERROR_HANDLE;
 		}
 		
 		// The name is recorded before playback, so a failed play still sets the last-BGM name for
@@ -655,12 +653,12 @@ public class SoundManager : Singleton<SoundManager>
 	/// <summary>
 	/// Pause/resume all sounds currently playing
 	/// </summary>
-	/// <param name="flg">Weather to pause or resume all the currently playing sounds</param>
-	public void PauseAll( bool flg )
+	/// <param name="pause">Weather to pause or resume all the currently playing sounds</param>
+	public void PauseAll( bool pause )
 	{
 		// Resume by fading each remembered BGM back in at once on its own layer; pause by stopping
 		// them. An empty name fails the lookup and is skipped.
-		if( !flg )
+		if( !pause )
 		{
 			for (int i = 0; i < m_LastBGMName.Length; i++)
 			{
