@@ -160,11 +160,7 @@ public class GameController : GameControllerBase {
     /// </summary>
     public RESULT GetResult(ref int score)
     {
-        RESULT ret = RESULT.FAILED;
-
-        
-
-        return ret;
+        return RESULT.FAILED;
     }
 
     /// <summary>
@@ -396,9 +392,7 @@ public class GameController : GameControllerBase {
     private string CreateSNSMessage()
     {
 
-        string _text = string.Empty;
-        
-        return _text;
+        return string.Empty;
     }
 
     /// <summary>
