@@ -28,8 +28,7 @@ public static class SerializeHelper {
 		string data = PlayerPrefs.GetString(prefKey);
 		
 		MemoryStream stream = new MemoryStream(Convert.FromBase64String(data));
-		T returnObject = (T)formatter.Deserialize(stream);
-		return returnObject;
+		return (T)formatter.Deserialize(stream);
 	}
 
 	/// <summary>
