@@ -369,7 +369,7 @@ public class SoundManager : Singleton<SoundManager>
         // plays fresh.
         for (int i = 0; i < m_Object.Length; i++)
         {
-            if (m_Object[i].IsSounKind(kind))
+            if (m_Object[i].IsSoundKind(kind))
             {
                 return m_Object[i].Fade2BGM(key, searchSetting.Clip, fadeTime, searchSetting.Volume, kind);
             }
@@ -405,7 +405,7 @@ public class SoundManager : Singleton<SoundManager>
 
         for (int i = 0; i < m_Object.Length; i++)
         {
-            if (m_Object[i].IsSounKind(kind) && m_Object[i].IsSoundName(key))
+            if (m_Object[i].IsSoundKind(kind) && m_Object[i].IsSoundName(key))
             {
                 return m_Object[i].Stop(kind, fadeTime);
             }
@@ -439,7 +439,7 @@ public class SoundManager : Singleton<SoundManager>
 
         for (int i = 0; i < m_Object.Length; i++)
         {
-            if (m_Object[i].IsSounKind(kind) && m_Object[i].IsSoundName(key))
+            if (m_Object[i].IsSoundKind(kind) && m_Object[i].IsSoundName(key))
             {
                 m_Object[i].Pause(pause);
                 return true;

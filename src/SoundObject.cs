@@ -193,7 +193,7 @@ public class SoundObject {
 
 	// 指定のサウンド種類かどうかを調べる
 	// @param	kind	サウンド種類
-	public bool IsSounKind( SoundManager.SOUND_KIND kind )
+	public bool IsSoundKind( SoundManager.SOUND_KIND kind )
 	{
 		return( m_SoundKind == kind ) ? true : false;
 	}
@@ -299,7 +299,7 @@ public class SoundObject {
 		}
 
 		// サウンド種類
-		if( !IsSounKind( kind ) ) {
+		if( !IsSoundKind( kind ) ) {
 			return false;
 		}
 
@@ -390,7 +390,7 @@ public class SoundObject {
 		}
 
 		// 何も鳴っていない、または違う種類の音が鳴っている
-		if( IsReady() || IsSounKind( kind ) == false ) {
+		if( IsReady() || IsSoundKind( kind ) == false ) {
 			Release();
 			Init( soundManager.GetAudioSource( kind ) );
 			Play( kind, str, clip, fadeTime, volume, true );

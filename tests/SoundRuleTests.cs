@@ -20,7 +20,7 @@ public class SoundRuleTests : SceneTest
 	/// <summary>The one music heard as "clip volume", or null.</summary>
 	static string Music()
 	{
-		AudioSource a = App.Sound.m_Object.Where(o => o.IsSounKind(SoundManager.SOUND_KIND.BGM_00)).Select(o => (AudioSource)SourceField.GetValue(o)).SingleOrDefault();
+		AudioSource a = App.Sound.m_Object.Where(o => o.IsSoundKind(SoundManager.SOUND_KIND.BGM_00)).Select(o => (AudioSource)SourceField.GetValue(o)).SingleOrDefault();
 		return a == null ? null : a.clip.name + " " + a.volume.ToString("0.0");
 	}
 
@@ -89,7 +89,7 @@ public class SoundRuleTests : SceneTest
 		SoundObject idle = sound.m_Object.First(o => o.IsReady());
 		Assert.True(idle.Fade2BGM("GAME1", (AudioClip)Resources.Load("Sound/BGM/GAME1", typeof(AudioClip)), 1f, 1f, SoundManager.SOUND_KIND.BGM_01));
 		Commands.Wait(1.1f);
-		Assert.True(idle.IsSounKind(SoundManager.SOUND_KIND.BGM_01) && idle.IsSoundName("GAME1"));
+		Assert.True(idle.IsSoundKind(SoundManager.SOUND_KIND.BGM_01) && idle.IsSoundName("GAME1"));
 	}
 
 	/// <summary>
@@ -106,8 +106,8 @@ public class SoundRuleTests : SceneTest
 		sound.PauseAll(true);
 		Assert.False(sound.CheckPlay("GAME1") || sound.CheckPlay("GAME2"));
 		sound.PauseAll(false);
-		Assert.Contains(sound.m_Object, o => o.IsSounKind(SoundManager.SOUND_KIND.BGM_00) && o.IsSoundName("GAME1"));
-		Assert.Contains(sound.m_Object, o => o.IsSounKind(SoundManager.SOUND_KIND.BGM_01) && o.IsSoundName("GAME2"));
+		Assert.Contains(sound.m_Object, o => o.IsSoundKind(SoundManager.SOUND_KIND.BGM_00) && o.IsSoundName("GAME1"));
+		Assert.Contains(sound.m_Object, o => o.IsSoundKind(SoundManager.SOUND_KIND.BGM_01) && o.IsSoundName("GAME2"));
 
 		int ok = sound.PlaySE("OK");
 		float length = Source(ok).clip.length;

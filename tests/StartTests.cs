@@ -23,7 +23,7 @@ public class StartTests : SceneTest
 		CustomSaveData.save_field.squareTotalScore = 1250;
 		Press("Robby/ButtonStart");
 		Commands.Wait(3f);
-		Assert.Equal(new[] { "OPENING" }, new[] { "OPENING", "STAGE_SELECT" }.Where(k => App.Sound.m_Object.Any(o => o.IsSounKind(SoundManager.SOUND_KIND.BGM_00) && o.IsSoundName(k))));
+		Assert.Equal(new[] { "OPENING" }, new[] { "OPENING", "STAGE_SELECT" }.Where(k => App.Sound.m_Object.Any(o => o.IsSoundKind(SoundManager.SOUND_KIND.BGM_00) && o.IsSoundName(k))));
 		Assert.Equal(0, SaveData.SystemSaveData.PlayCount);
 		// The opening folds the stage select's buttons flat: they are not shown.
 		Assert.DoesNotContain(Screen(), l => l.StartsWith("button ButtonStart"));
