@@ -305,24 +305,24 @@ public class GameCoreControl : Singleton<GameCoreControl>
 			float rate = Mathf.Clamp01(CustomSaveData.save_field.triangleTotalScore * 1.0f / this.TowerSteps[0].MaxPataCount);
 			// Saved total score over MaxPataCount, clamped to 0..1, picks the growth stage; for
 			// example 50 of 100 with 5 prefabs gives RoundToInt(0.5 * 4) = 2.
-			int h = Mathf.RoundToInt(rate * (this.TriangleBack.Length - 1));
-			this.m_BackGroundObject = Instantiate(this.TriangleBack[h],
+			int stage = Mathf.RoundToInt(rate * (this.TriangleBack.Length - 1));
+			this.m_BackGroundObject = Instantiate(this.TriangleBack[stage],
 																	Vector3.zero, Quaternion.identity) as GameObject;
 		}
 		if (this.ModeSelect == PieceManager.TYPE.SQUARE)
 		{
 			//pieceTypeに合わせた背景
 			float rate = Mathf.Clamp01(CustomSaveData.save_field.squareTotalScore * 1.0f / this.TowerSteps[1].MaxPataCount);
-			int h = Mathf.RoundToInt(rate * (this.SquareBack.Length - 1));
-			this.m_BackGroundObject = Instantiate(this.SquareBack[h],
+			int stage = Mathf.RoundToInt(rate * (this.SquareBack.Length - 1));
+			this.m_BackGroundObject = Instantiate(this.SquareBack[stage],
 																	Vector3.zero, Quaternion.identity) as GameObject;
 		}
 		if (this.ModeSelect == PieceManager.TYPE.HEXAGON)
 		{
 			//pieceTypeに合わせた背景
 			float rate = Mathf.Clamp01(CustomSaveData.save_field.hexagonTotalScore * 1.0f / this.TowerSteps[2].MaxPataCount);
-			int h = Mathf.RoundToInt(rate * (this.HexagonBack.Length - 1));
-			this.m_BackGroundObject = Instantiate(this.HexagonBack[h],
+			int stage = Mathf.RoundToInt(rate * (this.HexagonBack.Length - 1));
+			this.m_BackGroundObject = Instantiate(this.HexagonBack[stage],
 																	Vector3.zero, Quaternion.identity) as GameObject;
 		}
 		// Layer is set on the whole hierarchy, inactive children included. If ModeSelect matches
@@ -362,11 +362,11 @@ public class GameCoreControl : Singleton<GameCoreControl>
 			// game moves to RESULT.
 			if (m_LimitTime <= 10)
 			{
-				WarnningFramePlay(false);
+				WarningFramePlay(false);
 			}
 			if (m_LimitTime <= 0)
 			{
-				WarnningFramePlay(true);
+				WarningFramePlay(true);
 				ChangeState(STATE.RESULT);
 			}
 		}
@@ -412,7 +412,7 @@ public class GameCoreControl : Singleton<GameCoreControl>
 			m_ComboCount = 0;
 			NowGame = false;
 
-			WarnningFramePlay(true);
+			WarningFramePlay(true);
 		}
 
 		TimeUpEffect.SetActive(false);
@@ -588,20 +588,14 @@ public class GameCoreControl : Singleton<GameCoreControl>
 	}
 
 	/// <summary>
-	/// pos is built but never read; only targetPos, indexed by the TYPE value, is passed to the
-	/// player.
+	/// targetPos is indexed by the TYPE value.
 	/// </summary>
 	public void StageCameraMove()
 	{
-		Vector3[] pos = new Vector3[3]{
-																new Vector3(UITowerBack[0].transform.position.x, (float)0, -100),
-																new Vector3(UITowerBack[1].transform.position.x, (float)0, -100),
-																new Vector3(UITowerBack[2].transform.position.x, (float)0, -100),
-														};
 		Vector3[] targetPos = new Vector3[3]{
-																new Vector3(UITowerBack[0].transform.position.x, (float)-335, -82),
-																new Vector3(UITowerBack[1].transform.position.x, (float)-335, -82),
-																new Vector3(UITowerBack[2].transform.position.x, (float)-335, -82)
+																new Vector3(UITowerBack[0].transform.position.x, -335f, -82),
+																new Vector3(UITowerBack[1].transform.position.x, -335f, -82),
+																new Vector3(UITowerBack[2].transform.position.x, -335f, -82)
 																};
 
 		this.TowerSteps[(int)(this.NextMode)].Refresh();
@@ -683,7 +677,7 @@ public class GameCoreControl : Singleton<GameCoreControl>
 		}
 	}
 
-	public void WarnningFramePlay(bool clearFlag)
+	public void WarningFramePlay(bool clearFlag)
 	{
 		for (int i = 0; i < WarnningFrame.Length; ++i )
 		{
@@ -715,8 +709,8 @@ public class GameCoreControl : Singleton<GameCoreControl>
 		SEPitch += 0.05f;
 		if (App.Sound != null)
 		{
-			int h = App.Sound.PlaySE("PATARI", 1f, 0f, false);
-			App.Sound.SetPitch(h, SEPitch);
+			int handle = App.Sound.PlaySE("PATARI", 1f, 0f, false);
+			App.Sound.SetPitch(handle, SEPitch);
 		}
 		
 		TouchPos = nextPos;
