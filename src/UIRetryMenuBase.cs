@@ -31,8 +31,7 @@ public class UIRetryMenuBase : UIController
 
 	protected void AttachEventToButtonMessage(string button_name, string event_func_name)
 	{
-		Transform parent = this.transform;
-		Transform trans = parent.FindChild(button_name);
+		Transform trans = this.transform.FindChild(button_name);
 
 		if (trans == null)
 		{
