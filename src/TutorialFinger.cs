@@ -18,7 +18,7 @@ public class TutorialFinger : MonoBehaviour {
 	/// <summary>
 	/// 移動フラグ
 	/// </summary>
-	private bool m_Flag = false;
+	private bool m_IsMoving = false;
 	
 	/// <summary>
 	/// 移動点間時間
@@ -54,7 +54,7 @@ public class TutorialFinger : MonoBehaviour {
 	public void Clear ()
 	{
 		m_Index = 0;
-		m_Flag = false;
+		m_IsMoving = false;
 		m_PosList.Clear();
 		m_LockList.Clear();
 		gameObject.SetActive(false);
@@ -98,7 +98,7 @@ public class TutorialFinger : MonoBehaviour {
 		gameObject.SetActive (true);
 		
 		m_Index = 0;
-		m_Flag = true;
+		m_IsMoving = true;
 		transform.position = m_PosList[0];
 		return true;
 	}
@@ -128,7 +128,7 @@ public class TutorialFinger : MonoBehaviour {
 	/// </summary>
 	private void Update ()
 	{
-		if (m_Flag)
+		if (m_IsMoving)
 		{
 			Apply();	
 		}
