@@ -367,7 +367,7 @@ public class SoundManager : Singleton<SoundManager>
         // plays fresh.
         for (int i = 0; i < m_Object.Length; i++)
         {
-            if (m_Object[i].IsSounKind(kind))
+            if (m_Object[i].IsSoundKind(kind))
             {
                 return m_Object[i].Fade2BGM(key, searchSetting.Clip, fadeTime, searchSetting.Volume, kind);
             }
@@ -403,7 +403,7 @@ public class SoundManager : Singleton<SoundManager>
 
         for (int i = 0; i < m_Object.Length; i++)
         {
-            if (m_Object[i].IsSounKind(kind) && m_Object[i].IsSoundName(key))
+            if (m_Object[i].IsSoundKind(kind) && m_Object[i].IsSoundName(key))
             {
                 return m_Object[i].Stop(kind, fadeTime);
             }
@@ -437,7 +437,7 @@ public class SoundManager : Singleton<SoundManager>
 
         for (int i = 0; i < m_Object.Length; i++)
         {
-            if (m_Object[i].IsSounKind(kind) && m_Object[i].IsSoundName(key))
+            if (m_Object[i].IsSoundKind(kind) && m_Object[i].IsSoundName(key))
             {
                 m_Object[i].Pause(pause);
                 return true;
