@@ -119,7 +119,7 @@ public class PieceManager : Singleton<PieceManager> {
 		m_Width		= width;
 		m_Height	= height;
 		if ( PiecePrefab == null ) { return null; }
-		GameObject obj = Instantiate( PiecePrefab ) as GameObject;
+		GameObject obj = Instantiate( PiecePrefab );
 		if ( obj ==  null ) { return null; }
 		// 親子
 		obj.transform.parent = GameController.I.PieceRootObject.transform;
@@ -612,18 +612,18 @@ public class PieceManager : Singleton<PieceManager> {
 		}
 
 		if ( type == TYPE.HEXAGON ) {
-			float width2 = size*0.77f;
+			float columnStep = size*0.77f;
 			// Mathf.Sin takes radians, so this is sin of 60 radians, about 0.30, not sin 60
 			// degrees.
-			float height2 = size*3*Mathf.Abs(Mathf.Sin(60))*0.98f;
-			pos.x -= (width2 * width) / 2 - width2 / 2;
-			pos.y += (height2 * height) / 2 - height2 / 2;
+			float rowStep = size*3*Mathf.Abs(Mathf.Sin(60))*0.98f;
+			pos.x -= (columnStep * width) / 2 - columnStep / 2;
+			pos.y += (rowStep * height) / 2 - rowStep / 2;
 			// Odd columns drop half a row to interlock the hexagons.
 			if ( (posX % 2) == 1) {
-				pos.y -= height2/2;
+				pos.y -= rowStep/2;
 			}
-			pos.x += posX * (width2);
-			pos.y -= posY * (height2);
+			pos.x += posX * (columnStep);
+			pos.y -= posY * (rowStep);
 		}
 
 		if ( type == TYPE.TRIANGLE ) {
