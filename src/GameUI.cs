@@ -553,8 +553,8 @@ public class GameUI : EX2D_GUIController
 	//--------------------------------------------
 	public void PressRetry()
 	{
-		// During the tutorial, and only in mode 0, retry is refused with a cancel sound.
-		if ( Singleton<GameCoreControl>.I.NowTutorial == true && (int)Singleton<GameCoreControl>.I.ModeSelect == 0 )
+		// During the tutorial, and only in triangle mode, retry is refused with a cancel sound.
+		if ( Singleton<GameCoreControl>.I.NowTutorial == true && Singleton<GameCoreControl>.I.ModeSelect == PieceManager.TYPE.TRIANGLE )
 		{
 			App.Sound.PlaySE("CANCEL", -1.0f);
 			return;
