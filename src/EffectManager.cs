@@ -28,18 +28,18 @@ public class EffectManager : Singleton<EffectManager>
 		//-------
 		pos.z = -100f;
 		//-------
-		GameObject _e = Instantiate ( m_PrefabList[ effectName ] , pos , Quaternion.identity ) as GameObject;
+		GameObject effect = Instantiate ( m_PrefabList[ effectName ] , pos , Quaternion.identity ) as GameObject;
 		// Instantiate's result is cast with as, so a failed cast reaches this null check.
-		if ( _e == null ){
+		if ( effect == null ){
 			return false;
 		}
 		//-------
 		if ( EffectRoot != null ){
 			// Without EffectRoot the instance stays at the scene root but is still tracked.
-			_e.transform.parent = EffectRoot;
+			effect.transform.parent = EffectRoot;
 		}
 		//-------
-		m_EffectList.Add ( _e );
+		m_EffectList.Add ( effect );
 		//-------
 		return true;
 	}
@@ -49,17 +49,17 @@ public class EffectManager : Singleton<EffectManager>
 	/// </summary>
 	public void Clear ()
 	{
-		GameObject _e = null;
+		GameObject effect = null;
 		//-------
 		for ( int i = 0; i < m_EffectList.Count; i++ ){
 			//-------
-			_e = m_EffectList[i];
+			effect = m_EffectList[i];
 			// Entries may already be destroyed by HitEffect's own timer; Unity's null check skips
 			// them.
-			if ( _e != null ){
+			if ( effect != null ){
 				//-------
-				Object.Destroy ( _e );
-				_e = null;
+				Object.Destroy ( effect );
+				effect = null;
 			}
 		}
 		//-------
@@ -72,12 +72,12 @@ public class EffectManager : Singleton<EffectManager>
 	void Start ()
 	{
 		//-------
-		 GameObject[] _list = Resources.LoadAll<GameObject> ( "Effect/" );
+		 GameObject[] prefabs = Resources.LoadAll<GameObject> ( "Effect/" );
 		//-------
-		for ( int i = 0; i < _list.Length; i++ ){
+		for ( int i = 0; i < prefabs.Length; i++ ){
 			// Dictionary.Add throws on a duplicate key, so two prefabs under Effect/ sharing a
 			// name stop loading.
-			m_PrefabList.Add ( _list[i].name , _list[i] );
+			m_PrefabList.Add ( prefabs[i].name , prefabs[i] );
 		}
 	}
 }
