@@ -14,14 +14,14 @@ public class PieceBase_Arrival : State<PieceBase> {
 	/// 0/0.
 	/// </summary>
 	float	m_ArrivalBase = 0;
-	bool	m_Flag	= false;
+	bool	m_WaitDone	= false;
 	Vector3 m_Scale = Vector3.zero; 
 
 	public override void OnEnter() {
 		m_Wait			= Owner.ArrivalWaitTime;
 		m_Arrival		= Owner.ArrivalTime;
 		m_ArrivalBase	= m_Arrival;
-		m_Flag			= false;
+		m_WaitDone		= false;
 		// Entry scale, which is zero when the piece came from Wait, so the piece grows from
 		// nothing.
 		m_Scale			= Owner.CurrentSprite.transform.localScale;
@@ -31,11 +31,11 @@ public class PieceBase_Arrival : State<PieceBase> {
 	}
 
 	void Update () {
-		if ( !m_Flag ) {
+		if ( !m_WaitDone ) {
 			m_Wait -= Time.deltaTime;
 			if ( m_Wait <= 0 ) {
 				App.Sound.PlaySE ("ARRIVAL");
-				m_Flag = true;
+				m_WaitDone = true;
 			}
 		} else {
 			m_Arrival -= Time.deltaTime;

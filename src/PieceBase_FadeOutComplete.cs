@@ -4,10 +4,10 @@ using UnityEngine;
 /// The flag makes SetActive(false) run once on the first frame, not every frame.
 /// </summary>
 public class PieceBase_FadeOutComplete : State<PieceBase> {
-	bool	m_Flag = false;
+	bool	m_Deactivated = false;
 
 	public override void OnEnter() {
-		m_Flag = false;
+		m_Deactivated = false;
 	}
 
 	public override void OnExit() {
@@ -15,8 +15,8 @@ public class PieceBase_FadeOutComplete : State<PieceBase> {
 
 	// Update is called once per frame
 	void Update () {
-		if ( !m_Flag ) {
-			m_Flag = true;
+		if ( !m_Deactivated ) {
+			m_Deactivated = true;
 			Owner.SetActive( false );
 		}
 	}

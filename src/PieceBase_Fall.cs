@@ -5,15 +5,15 @@ using UnityEngine;
 /// frame; it never leaves this state on its own.
 /// </summary>
 public class PieceBase_Fall : State<PieceBase> {
-	Transform	m_TransForm;
-	bool		m_Flag;
+	Transform	m_Transform;
+	bool		m_FallLeft;
 	float		m_AngleSpeed;
 	float		m_VectorSpeed;
 	float		m_Gravity;
 	float		m_Velocity;
 
 	public override void OnEnter() {
-		m_TransForm		= Owner.ChacheTrans;
+		m_Transform		= Owner.ChacheTrans;
 		m_AngleSpeed	= Random.Range(100.0f,200.0f);
 		m_VectorSpeed	= Random.Range(100.0f,200.0f);
 		m_Velocity		= Random.Range(100.0f,200.0f);
@@ -21,9 +21,9 @@ public class PieceBase_Fall : State<PieceBase> {
 		// Random.Range with int bounds excludes the maximum, so this is a coin flip choosing left
 		// or right.
 		if ( Random.Range(0,2) <= 0 ) {
-			m_Flag = true;
+			m_FallLeft = true;
 		} else {
-			m_Flag = false;
+			m_FallLeft = false;
 		}
 	}
 
@@ -31,10 +31,10 @@ public class PieceBase_Fall : State<PieceBase> {
 	}
 
 	void Update () {
-		Vector3 pos = m_TransForm.localPosition;
-		Vector3 angle = m_TransForm.localRotation.eulerAngles;
+		Vector3 pos = m_Transform.localPosition;
+		Vector3 angle = m_Transform.localRotation.eulerAngles;
 		
-		if ( m_Flag ) {
+		if ( m_FallLeft ) {
 			angle.z -= m_AngleSpeed * Time.deltaTime;
 			pos.x -= m_VectorSpeed * Time.deltaTime;
 		} else {
@@ -48,7 +48,7 @@ public class PieceBase_Fall : State<PieceBase> {
 		// Gravity rises by 50 per second; at 60 fps it adds about 0.83 each frame.
 		m_Gravity += 50 * Time.deltaTime;
 		
-		m_TransForm.localPosition = pos;
-		m_TransForm.localRotation = Quaternion.Euler( angle );
+		m_Transform.localPosition = pos;
+		m_Transform.localRotation = Quaternion.Euler( angle );
 	}
 }

@@ -5,18 +5,18 @@ using UnityEngine;
 /// </summary>
 public class PieceBase_RotationCloseComplete : State<PieceBase> {
 	// フラグ
-	bool m_Flag = false;
+	bool m_Deactivated = false;
 
 	public override void OnEnter () {
-		m_Flag = false;
+		m_Deactivated = false;
 	}
 	
 	public override void OnExit () {
 	}
 	
 	void Update () {
-		if ( !m_Flag ) {
-			m_Flag = true;
+		if ( !m_Deactivated ) {
+			m_Deactivated = true;
 			Owner.SetActive( false );
 		}
 	}
