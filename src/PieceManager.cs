@@ -119,7 +119,7 @@ public class PieceManager : Singleton<PieceManager> {
 		m_Width		= width;
 		m_Height	= height;
 		if ( PiecePrefab == null ) { return null; }
-		GameObject obj = Instantiate( PiecePrefab );
+		GameObject obj = Instantiate( PiecePrefab ) as GameObject;
 		if ( obj ==  null ) { return null; }
 		// 親子
 		obj.transform.parent = GameController.I.PieceRootObject.transform;

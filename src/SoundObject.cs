@@ -92,7 +92,7 @@ public class SoundObject {
 		}
 
 		// プレハブからインスタンス生成
-		m_Object = Object.Instantiate(obj);
+		m_Object = (GameObject)Object.Instantiate(obj);
 
 		if (m_Object == null) {
 			return false;

@@ -89,7 +89,7 @@ public class UIResultAds : MonoBehaviour
 			}
 
 			// making button icon
-			GameObject button = Instantiate(m_LinkButtonPrefab);
+			GameObject button = Instantiate(m_LinkButtonPrefab) as GameObject;
 			Transform trans = button.transform;
 			trans.parent = transform;
 			trans.name = ICON_PREFIX + index;
